@@ -1,0 +1,31 @@
+using TorveFen;
+using ClassLibrary1;
+using System.Collections.Generic;
+using System.IO;
+
+namespace FormsTest2
+{
+    /// <summary>
+    /// Process-wide mutable state shared by all forms; every field is static, so changes made by
+    /// one form are seen by all others until the host process ends.
+    /// </summary>
+    public static class FormData
+    {
+        public const string appName = "TORRERO_Printer";
+        /// <summary>
+        /// These paths are fixed when the class is first touched, so later changes to
+        /// PathInfo.TORREROPath do not move them.
+        /// </summary>
+        public static string acConfigPath = Path.Combine(PathInfo.TORREROPath, "Config.ini");
+        public static string acFramePath = Path.Combine(PathInfo.TORREROPath, "Frame.db");
+        public static List<acFrame> acFrames = new List<TorveFen.acFrame>();
+        public static acConfigInfo configInfo = new TorveFen.acConfigInfo();
+        public static List<acSheetInfo> acSheetInfos = new List<TorveFen.acSheetInfo>();
+        public static string framePath = Path.Combine(PathInfo.TORREROPath, "FrameData");
+        public static string TORREROPlotterPath = Path.Combine(PathInfo.TORREROPath, "Plotters");
+        /// <summary>
+        /// Starts false on each load; nothing here persists it.
+        /// </summary>
+        public static bool isLogin = false;
+    }
+}
