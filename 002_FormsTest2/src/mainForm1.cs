@@ -72,7 +72,7 @@ namespace FormsTest2
                         {
                             // Several releases share one plug-in build, e.g. R24.0 to R24.3 all
                             // load TorveFen240.
-                            switch (s)
+                            switch (s.ToUpperInvariant())
                             {
                                 case "R19.0":
                                     torrero = "TorveFen191";
@@ -148,7 +148,7 @@ namespace FormsTest2
                                     // Every product subkey whose name contains "ACAD" is
                                     // registered, so a release with several such subkeys gets one
                                     // entry in each.
-                                    List<string> RegisVer = registryVersion.GetSubKeyNames().Where(p => p.Contains("ACAD")).ToList();
+                                    List<string> RegisVer = registryVersion.GetSubKeyNames().Where(p => p.ToUpperInvariant().Contains("ACAD")).ToList();
                                     foreach (string regstrVer in RegisVer)
                                     {
                                         listBox1.Items.Add("……");
