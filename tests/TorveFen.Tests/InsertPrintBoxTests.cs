@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using ClassLibrary1;
+using FormsTest2;
+using TorveFen;
+using TorveFen.PlotTools;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+
+public class InsertPrintBoxTests
+{
+    static T Ctl<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
+
+    // Opens acCharuForm as torrero_InsertPrintBox does, fills it in and presses 插入 once it is shown;
+    // later ticks close any message box, then the form if it is still open. Returns whether a message box was closed.
+    static bool InsertWithForm(string frame, string scale, bool portrait, string answers)
+    {
+        Console.SetIn(new StringReader(answers));
+        var form = new acCharuForm();
+        bool clicked = false, boxClosed = false;
+        using (var timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                if (!clicked)
+                {
+                    clicked = true;
+                    var combo = Ctl<ComboBox>(form, "comboBox_Frame");
+                    combo.SelectedIndex = combo.Items.IndexOf(frame);
+                    Ctl<TextBox>(form, "textBox_Scale").Text = scale;
+                    Ctl<RadioButton>(form, portrait ? "radioButton_V" : "radioButton_H").Checked = true;
+                    Ctl<Button>(form, "button_Insert").PerformClick();
+                    return;
+                }
+                var others = System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray();
+                foreach (var f in others) { f.Close(); boxClosed = true; }
+                if (others.Length == 0 && form.Visible) form.Close();
+            };
+            timer.Start();
+            AcadApp.ShowModalDialog(form);
+        }
+        return boxClosed;
+    }
+
+    static List<BlockReference> References(Database db, Transaction tr)
+    {
+        var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead);
+        return space.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<BlockReference>().ToList();
+    }
+
+    [Fact]
+    public void InsertingAPortraitA4GivesARotatedPrintBoxWithItsOwnDefinitionEachTime()
+    {
+        Document doc = AcadApp.DocumentManager.Add(null);
+        Database db = doc.Database;
+        InsertWithForm("A4", "50", true, "100,200\n");
+        InsertWithForm("A4", "50", true, "5000,200\n");
+        using (Transaction tr = db.TransactionManager.StartTransaction())
+        {
+            var refs = References(db, tr);
+            Assert.Equal(2, refs.Count);
+            Assert.Equal(new Point3d(100, 200, 0), refs[0].Position);
+            Assert.Equal(Math.PI / 2, refs[0].Rotation, 9);
+            Assert.Equal("torrero-print", refs[0].Layer);
+            Assert.NotEqual(refs[0].Name, refs[1].Name);
+            foreach (var br in refs)
+                Assert.Equal("DYK-franking;A4;50", ((BlockTableRecord)tr.GetObject(br.BlockTableRecord, OpenMode.ForRead)).Comments);
+            tr.Commit();
+        }
+    }
+
+    [Fact]
+    public void AScaleThatIsNoNumberInsertsNothing()
+    {
+        Document doc = AcadApp.DocumentManager.Add(null);
+        Assert.True(InsertWithForm("A3", "abc", false, "100,200\n"));
+        using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+        {
+            Assert.Empty(References(doc.Database, tr));
+            tr.Commit();
+        }
+    }
+
+    [Fact]
+    public void PickedTitleAreaIsSavedInFrameUnitsAndReadsTheTitle()
+    {
+        string backup = Path.GetTempFileName();
+        File.Copy(FormData.acFramePath, backup, true);
+        try
+        {
+            Document doc = AcadApp.DocumentManager.Add(null);
+            Database db = doc.Database;
+            Frame a3 = acSubFunction.acGetFrameList().Find(f => f.Name == "A3");
+            ObjectId layer = LayerTools.AddLayer(db, "torrero-print", false);
+            string boxHandle, textHandle;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                string name = acSubFunction.acGetFrameName(db, 100, a3);
+                acSubFunction.acMakeBlockTableRecord(db, name, a3, 100, layer);
+                boxHandle = acSubFunction.acInsertFrame(db.CurrentSpaceId, tr, new Point3d(1000, 500, 0), name, 0, layer).Handle.ToString();
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                var text = new DBText { Position = new Point3d(35000, 2500, 0), Height = 350, TextString = "一层平面图" };
+                textHandle = space.AppendEntity(text).Handle.ToString();
+                tr.AddNewlyCreatedDBObject(text, true);
+                tr.Commit();
+            }
+            // The text is no print box and is asked again; then the title area's corners, last one first.
+            Console.SetIn(new StringReader(textHandle + "\n" + boxHandle + "\n42000,3500\n31000,1500\n"));
+            var form = new SetTitleAreaForm();
+            AcadApp.ShowModelessDialog(form);
+            try
+            {
+                Ctl<Button>(form, "button_Pick").PerformClick();
+                Ctl<Button>(form, "button_TuMing").PerformClick();
+                Ctl<Button>(form, "button_Save").PerformClick();
+            }
+            finally { form.Close(); }
+
+            var saved = new Frame().Frames.Find(f => f.Name == "A3").TuMingBox;
+            Assert.True(acSubFunction.Extents3dEqual(new Extents3d(new Point3d(300, 10, 0), new Point3d(410, 30, 0)), saved), saved.ToString());
+            var sheets = acPlotTools.GetAllBlocks().Value.GetSheetInfoList(doc, new ProgressBar());
+            Assert.Equal("一层平面图", sheets.Single().TuMing);
+        }
+        finally
+        {
+            File.Copy(backup, FormData.acFramePath, true);
+            File.Delete(backup);
+        }
+    }
+}
