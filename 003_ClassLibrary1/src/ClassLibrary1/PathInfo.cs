@@ -18,7 +18,7 @@ namespace ClassLibrary1
         }
         public static string GetFramePath()
         {
-            return @"C:\temp\frame.txt";
+            return FormsTest2.FormData.acFramePath;
         }
 
         public static string TempPath

@@ -16,7 +16,7 @@ namespace ClassLibrary1
     /// Print data for one layout: title-block fields, layout name, state and file name, and the
     /// layout's 2D extents.
     /// </summary>
-    internal class PrintInfo
+    public class PrintInfo
     {
         string tuming;  //图纸名
         string tuhao;  //图号
@@ -30,6 +30,8 @@ namespace ClassLibrary1
         string mediaName;
 
         Extents2d extent2d;  //边界
+        Extents3d extent3d;  //边界
+        ObjectId objectID;   //自定义图框块参照
         public string Name
         {
             get => name;
@@ -76,6 +78,25 @@ namespace ClassLibrary1
         {
             get => extent2d;
             set => extent2d = value;
+        }
+
+        /// <summary>
+        /// Setting the 3D extents also sets Extent2d, so MeidaName follows the sheet.
+        /// </summary>
+        public Extents3d Extent3d
+        {
+            get => extent3d;
+            set
+            {
+                extent3d = value;
+                extent2d = new Extents2d(value.MinPoint.X, value.MinPoint.Y, value.MaxPoint.X, value.MaxPoint.Y);
+            }
+        }
+
+        public ObjectId ObjectID
+        {
+            get => objectID;
+            set => objectID = value;
         }
 
         /// <summary>

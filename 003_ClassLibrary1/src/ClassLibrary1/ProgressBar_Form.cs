@@ -49,7 +49,7 @@ namespace ClassLibrary1
         
         private void AutoInsertFrames()
         {
-            List<acFrame> fs = acSubFunction.acGetFrameList();
+            List<Frame> fs = acSubFunction.acGetFrameList();
             acFramePLinfo PLinfo;
             bool temp = false;
             List<string> b = new List<string>();

@@ -18,9 +18,9 @@ namespace FormsTest2
         /// </summary>
         public static string acConfigPath = Path.Combine(PathInfo.TORREROPath, "Config.ini");
         public static string acFramePath = Path.Combine(PathInfo.TORREROPath, "Frame.db");
-        public static List<acFrame> acFrames = new List<TorveFen.acFrame>();
+        public static List<Frame> acFrames = new List<Frame>();
         public static acConfigInfo configInfo = new TorveFen.acConfigInfo();
-        public static List<acSheetInfo> acSheetInfos = new List<TorveFen.acSheetInfo>();
+        public static List<PrintInfo> acSheetInfos = new List<PrintInfo>();
         public static string framePath = Path.Combine(PathInfo.TORREROPath, "FrameData");
         public static string TORREROPlotterPath = Path.Combine(PathInfo.TORREROPath, "Plotters");
         /// <summary>

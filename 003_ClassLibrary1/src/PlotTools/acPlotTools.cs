@@ -13,12 +13,13 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.PlottingServices;
 using Autodesk.AutoCAD.Runtime;
 using TorveFen;
+using ClassLibrary1;
 using acSurface = Autodesk.AutoCAD.DatabaseServices.Surface;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Exception = Autodesk.AutoCAD.Runtime.Exception;
 using MessageBox = System.Windows.Forms.MessageBox;
 
-namespace PlotTools
+namespace TorveFen.PlotTools
 {
     internal static class acPlotTools
     {
@@ -153,7 +154,7 @@ namespace PlotTools
         /// <param name="acPath"></param>指定打印路径
         /// <param name="press"></param>打印进度文字
         /// <param name="isPreview"></param>是否为预览
-        public static void PlotSingleSheet(acSheetInfo acSheet, string acDevice, string acPlStyle, string acPath,
+        public static void PlotSingleSheet(PrintInfo acSheet, string acDevice, string acPlStyle, string acPath,
             string press, bool isPreview)
         {
             // 获取当前文档及数据库
@@ -296,7 +297,7 @@ namespace PlotTools
         /// <param name="acPlStyle"></param>指定打印样式名称（例如：彩色打印）
         /// <param name="fullFileName"></param>指定打印文件路径
         /// <param name="ismultiprint"></param>是否打印到同一文件
-        public static void PlotMultiSheets(List<acSheetInfo> acSheets, string acDevice, string acPlStyle,
+        public static void PlotMultiSheets(List<PrintInfo> acSheets, string acDevice, string acPlStyle,
             string fullFileName,
             bool ismultiprint = true)
         {
@@ -507,7 +508,7 @@ namespace PlotTools
         /// <param name="total"></param>图纸总数
         /// <param name="acDevice"></param>要使用的打印机名称
         /// <returns></returns>
-        public static PreviewEndPlotStatus SinglePlotPreview(acSheetInfo acSheet, string acPlStyle, string acPath,
+        public static PreviewEndPlotStatus SinglePlotPreview(PrintInfo acSheet, string acPlStyle, string acPath,
             int index, int total, string acDevice = "TORRERO-PDF.pc3")
         {
             var endPlotStatus = PreviewEndPlotStatus.Cancel;
@@ -757,10 +758,10 @@ namespace PlotTools
         /// number texts, then sorts the records by number. The document is locked because the call
         /// comes from a form, not from a command.
         /// </summary>
-        public static List<acSheetInfo> GetSheetInfoList(this SelectionSet acSSet, Document acDoc,
+        public static List<PrintInfo> GetSheetInfoList(this SelectionSet acSSet, Document acDoc,
             ProgressBar progressBar1)
         {
-            List<acSheetInfo> acSheetInfoL = new List<acSheetInfo>();
+            List<PrintInfo> PrintInfoL = new List<PrintInfo>();
             using (acDoc.LockDocument())
             {
 
@@ -812,11 +813,11 @@ namespace PlotTools
                                     var comments = acBlkTblRec.Comments.Split(';');
 
                                     // 属于图纸范围的Frame
-                                    if (comments[0] == "DYK-franking" || comments[0] == "TORRERO-CustomFrame")
+                                    if (comments[0] == "DYK-franking" || comments[0] == "TZK-franking")
                                     {
-                                        var ss = new acSheetInfo();
-                                        //TORRERO-CustomFrame类型的图框记录ss.ObjectID
-                                        if (comments[0] == "TORRERO-CustomFrame")
+                                        var ss = new PrintInfo();
+                                        //TZK-franking类型的图框记录ss.ObjectID
+                                        if (comments[0] == "TZK-franking")
                                         {
                                             // Only custom frames keep their ObjectId. Other frame
                                             // types keep the default.
@@ -824,7 +825,7 @@ namespace PlotTools
                                         }
 
                                         ss.Name = comments[1];
-                                        var frame = new acFrame();
+                                        var frame = new Frame();
                                         // A frame name not in the list leaves a blank acFrame,
                                         // with zero width and height.
                                         for (var i = 0; i < frameList.Count; i++)
@@ -860,24 +861,24 @@ namespace PlotTools
 
                                         if (frame.TuHaoBox != new Extents3d())
                                         {
-                                            ss.TuHao = acSubFunction.GetTuMingInfo(acBlkRef, ed, xScale, frame.TuHaoBox)
+                                            ss.DrawingNumber = acSubFunction.GetTuMingInfo(acBlkRef, ed, xScale, frame.TuHaoBox)
                                                 .Trim();
                                         }
 
-                                        if (frame.ZiXuanXiang1Box != new Extents3d())
+                                        if (frame.ZiXiang1Box != new Extents3d())
                                         {
-                                            ss.ZiXuanXiang1 = acSubFunction
-                                                .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXuanXiang1Box).Trim();
+                                            ss.ZiXiang1 = acSubFunction
+                                                .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXiang1Box).Trim();
                                         }
 
-                                        if (frame.ZiXuanXiang2Box != new Extents3d())
+                                        if (frame.ZiXiang2Box != new Extents3d())
                                         {
-                                            ss.ZiXuanXiang2 = acSubFunction
-                                                .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXuanXiang2Box).Trim();
+                                            ss.ZiXiang2 = acSubFunction
+                                                .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXiang2Box).Trim();
                                         }
 
 
-                                        acSheetInfoL.Add(ss);
+                                        PrintInfoL.Add(ss);
                                     }
                                     else
                                     {
@@ -897,9 +898,9 @@ namespace PlotTools
                 progressBar1.Hide();
 
                 // Sorts by number as a string, so "10" comes before "2".
-                acSheetInfoL = acSheetInfoL.OrderBy(p => p.TuHao).ToList();
+                PrintInfoL = PrintInfoL.OrderBy(p => p.DrawingNumber).ToList();
 
-                return acSheetInfoL;
+                return PrintInfoL;
             }
         }
 

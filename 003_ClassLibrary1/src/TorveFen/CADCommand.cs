@@ -29,7 +29,7 @@ namespace TorveFen
   /// </summary>
   public class CADCommand
   {
-    private List<acSheetInfo> acSheets = new List<acSheetInfo>();
+    private List<PrintInfo> acSheets = new List<PrintInfo>();
     private Form form;
     private PromptSelectionResult acSSPrompt;
 
@@ -417,7 +417,7 @@ namespace TorveFen
       ObjectId objectId = LayerTools.AddLayer(database, "torrero-print", false);
       LayerTools.SetLayerUnplottable(objectId, false);
       LayerTools.SetLayerColor(objectId, (short) 7);
-      List<acFrame> acFrameList = acSubFunction.acGetFrameList();
+      List<Frame> acFrameList = acSubFunction.acGetFrameList();
       bool noFrameFound = true;
       List<string> blockBlacklist = new List<string>();
       using (Transaction transaction = database.TransactionManager.StartTransaction())
