@@ -41,6 +41,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Color Color { get => Color.FromColorIndex(ColorMethod.ByAci, (short)ColorIndex); set => ColorIndex = value.ColorIndex; }
         public bool Visible { get; set; } = true;
         public ObjectId BlockId => owner;
+        public virtual Matrix3d CompoundObjectTransform => Matrix3d.Identity;
+        public void Draw() { }
         public string BlockName => (owner.Obj as BlockTableRecord)?.Name ?? "";
 
         public Extents3d GeometricExtents
@@ -326,7 +328,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public Matrix3d CompoundObjectTransform => BlockTransform;
+        public override Matrix3d CompoundObjectTransform => BlockTransform;
 
         internal override IEnumerable<Point3d> Points(Matrix3d m, int depth)
         {
