@@ -5,11 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using ClassLibrary1;
 using FormsTest2;
 using TorveFen;
-using TorveFen.PlotTools;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
@@ -18,31 +18,35 @@ public class InsertPrintBoxTests
     static T Ctl<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
 
     // Opens acCharuForm as torrero_InsertPrintBox does, fills it in and presses 插入 once it is shown;
-    // later ticks close any message box, then the form if it is still open. Returns whether a message box was closed.
+    // a second timer (Mono does not re-enter a busy timer) closes any message box, then the form if
+    // it is still open. Returns whether a message box was closed.
     static bool InsertWithForm(string frame, string scale, bool portrait, string answers)
     {
         Console.SetIn(new StringReader(answers));
         var form = new acCharuForm();
         bool clicked = false, boxClosed = false;
-        using (var timer = new Timer { Interval = 50 })
+        using (var act = new Timer { Interval = 50 })
+        using (var closer = new Timer { Interval = 100 })
         {
-            timer.Tick += (s, e) =>
+            act.Tick += (s, e) =>
             {
-                if (!clicked)
-                {
-                    clicked = true;
-                    var combo = Ctl<ComboBox>(form, "comboBox_Frame");
-                    combo.SelectedIndex = combo.Items.IndexOf(frame);
-                    Ctl<TextBox>(form, "textBox_Scale").Text = scale;
-                    Ctl<RadioButton>(form, portrait ? "radioButton_V" : "radioButton_H").Checked = true;
-                    Ctl<Button>(form, "button_Insert").PerformClick();
-                    return;
-                }
+                act.Stop();
+                clicked = true;
+                var combo = Ctl<ComboBox>(form, "comboBox_Frame");
+                combo.SelectedIndex = combo.Items.IndexOf(frame);
+                Ctl<TextBox>(form, "textBox_Scale").Text = scale;
+                Ctl<RadioButton>(form, portrait ? "radioButton_V" : "radioButton_H").Checked = true;
+                Ctl<Button>(form, "button_Insert").PerformClick();
+            };
+            closer.Tick += (s, e) =>
+            {
+                if (!clicked) return;
                 var others = System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray();
                 foreach (var f in others) { f.Close(); boxClosed = true; }
                 if (others.Length == 0 && form.Visible) form.Close();
             };
-            timer.Start();
+            act.Start();
+            closer.Start();
             AcadApp.ShowModalDialog(form);
         }
         return boxClosed;
@@ -124,7 +128,10 @@ public class InsertPrintBoxTests
 
             var saved = new Frame().Frames.Find(f => f.Name == "A3").TuMingBox;
             Assert.True(acSubFunction.Extents3dEqual(new Extents3d(new Point3d(300, 10, 0), new Point3d(410, 30, 0)), saved), saved.ToString());
-            var sheets = acPlotTools.GetAllBlocks().Value.GetSheetInfoList(doc, new ProgressBar());
+            // acPlotTools is internal to the plug-in.
+            Type plot = typeof(acSubFunction).Assembly.GetType("TorveFen.PlotTools.acPlotTools");
+            var all = (PromptSelectionResult)plot.GetMethod("GetAllBlocks").Invoke(null, null);
+            var sheets = (List<PrintInfo>)plot.GetMethod("GetSheetInfoList").Invoke(null, new object[] { all.Value, doc, new ProgressBar() });
             Assert.Equal("一层平面图", sheets.Single().TuMing);
         }
         finally
