@@ -45,7 +45,7 @@ namespace SmartFrame
                 if (per.Status == PromptStatus.OK)
                 {
                     Polyline pl = acTrans.GetObject(per.ObjectId, OpenMode.ForRead) as Polyline;
-                    acFramePLinfo info = acSubFunction.acGetFramePLinfo(pl, acSubFunction.acGetFrameList(), 0.01);
+                    acFramePLinfo info = acSubFunction.acGetFramePLinfo(pl, acSubFunction.acGetFrameList(), 0.1);
                     notFrame = !pl.Closed || !info.isFrame;
                     if (!notFrame)
                     {
