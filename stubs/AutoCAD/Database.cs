@@ -336,6 +336,39 @@ namespace Autodesk.AutoCAD.DatabaseServices
             id = Find(handle.Value) == null ? ObjectId.Null : new ObjectId(this, handle.Value);
             return !id.IsNull;
         }
+
+        /// <summary>Copies block definitions (with their entities, XData, layers, applications and nested definitions) into another database; only block table records are supported, and a definition whose name is already there is kept (Ignore).</summary>
+        public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
+        {
+            foreach (var bid in identifiers) CloneBlock(bid, id.Database);
+        }
+
+        ObjectId CloneBlock(ObjectId bid, Database to)
+        {
+            var src = Get<BlockTableRecord>(bid);
+            var bt = to.Get<BlockTable>(to.BlockTableId);
+            if (bt.Has(src.Name)) return bt[src.Name];
+            var btr = (BlockTableRecord)src.Clone();
+            bt.Add(btr);
+            foreach (var e in src.Live)
+            {
+                var lt = to.Get<LayerTable>(to.LayerTableId);
+                if (!lt.Has(e.Layer)) lt.Add((SymbolTableRecord)Get<LayerTable>(LayerTableId).Find(e.Layer).Clone());
+                foreach (var tv in e.xdata.Where(t => t.TypeCode == 1001))
+                    if (!to.HasRegApp((string)tv.Value)) to.Get<RegAppTable>(to.RegAppTableId).Add(new RegAppTableRecord { Name = (string)tv.Value });
+                var c = (Entity)e.Clone();
+                if (c is BlockReference r) r.BlockTableRecord = CloneBlock(r.BlockTableRecord, to);
+                btr.AppendEntity(c);
+            }
+            return btr.ObjectId;
+        }
+    }
+
+    public enum DuplicateRecordCloning { NotApplicable = 0, Ignore = 1, Replace = 2, Xref = 3, MangleName = 4, Merge = 5 }
+
+    public sealed class IdMapping : IDisposable
+    {
+        public void Dispose() { }
     }
 
     public abstract class SymbolTable : DBObject, IEnumerable
