@@ -1,0 +1,189 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices.Core;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using ClassLibrary1;
+using iTextSharp.text.pdf;
+using TorveFen;
+using TorveFen.PlotTools;
+using Xunit;
+using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+public class PrintTests
+{
+    const double A3W = 420 / 25.4 * 72, A3H = 297 / 25.4 * 72, A4W = 297 / 25.4 * 72, A4H = 210 / 25.4 * 72;
+    readonly string dir = Path.Combine(Path.GetTempPath(), "PrintTests_out");
+    int messages;
+
+    // 三个打印框（比例100）：标题区内的图号和图名文字；第一个图号最大，以检验按图号排序
+    static PromptSelectionResult MakeDrawing()
+    {
+        var db = Application.DocumentManager.Add(null).Database;
+        var frames = acSubFunction.acGetFrameList();
+        var layer = LayerTools.AddLayer(db, "torrero-print", false);
+        var sheets = new[] { ("A4", "S-03", "大样图"), ("A3", "S-01", "一层平面图"), ("A3", "S-02", "二层/平面图") };
+        using (var tr = db.TransactionManager.StartTransaction())
+        {
+            var ms = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+            for (int i = 0; i < sheets.Length; i++)
+            {
+                var f = frames.First(x => x.Name == sheets[i].Item1);
+                var name = acSubFunction.acGetFrameName(db, 100, f);
+                acSubFunction.acMakeBlockTableRecord(db, name, f, 100, layer);
+                var at = new Point3d(i * 50000, 0, 0);
+                acSubFunction.acInsertFrame(db.CurrentSpaceId, tr, at, name, 0, layer);
+                foreach (var (box, text) in new[] { (f.TuHaoBox, sheets[i].Item2), (f.TuMingBox, sheets[i].Item3) })
+                {
+                    var t = new DBText { Position = at + new Vector3d(box.MinPoint.X * 100 + 50, box.MinPoint.Y * 100 + 50, 0), TextString = text, Height = 250 };
+                    ms.AppendEntity(t);
+                    tr.AddNewlyCreatedDBObject(t, true);
+                }
+            }
+            tr.Commit();
+        }
+        return Application.DocumentManager.MdiActiveDocument.Editor.SelectAll(
+            new SelectionFilter(new[] { new TypedValue((int)DxfCode.Start, "INSERT") }));
+    }
+
+    // 在设置了标题区的Frame.db上，打开批量打印窗口并执行操作；窗口打开的消息框由计时器关闭
+    void RunForm(bool isMerge, Action<acPlotInfoForm, ListView> act)
+    {
+        string db = PathInfo.GetFramePath(), backup = db + ".bak";
+        File.Copy(db, backup, true);
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Directory.CreateDirectory(dir);
+        try
+        {
+            var fr = new Frame();
+            foreach (var f in fr.Frames.Where(x => x.Name == "A3" || x.Name == "A4"))
+            {
+                f.TuHaoBox = new Extents3d(new Point3d(f.Width - 120, 5, 0), new Point3d(f.Width - 5, 20, 0));
+                f.TuMingBox = new Extents3d(new Point3d(f.Width - 120, 25, 0), new Point3d(f.Width - 5, 45, 0));
+            }
+            fr.SaveFrames();
+            var selection = MakeDrawing();
+            using (var form = new acPlotInfoForm(isMerge, "批量打印", selection))
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x != form).ToList())
+                    {
+                        f.Close();
+                        messages++;
+                    }
+                };
+                timer.Start();
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Assert.Equal("批量打印", form.Text);
+                Find<TextBox>(form, "textBox_path").Text = dir;
+                act(form, Find<ListView>(form, "listView1"));
+                Find<Button>(form, "button_close").PerformClick();
+                Assert.False(form.Visible);
+            }
+        }
+        finally
+        {
+            File.Copy(backup, db, true);
+            File.Delete(backup);
+        }
+    }
+
+    static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+    static void Print(Form form) => Find<Button>(form, "button_print").PerformClick();
+
+    static string[] Column(ListView lv, int col) => lv.Items.Cast<ListViewItem>().Select(x => x.SubItems[col].Text).ToArray();
+
+    static float[][] PageSizes(string pdf)
+    {
+        var reader = new PdfReader(pdf);
+        var sizes = Enumerable.Range(1, reader.NumberOfPages).Select(p => new[] { reader.GetPageSize(p).Width, reader.GetPageSize(p).Height }).ToArray();
+        reader.Close();
+        return sizes;
+    }
+
+    static void AssertSize(double w, double h, float[] size)
+    {
+        Assert.Equal(w, size[0], 0);
+        Assert.Equal(h, size[1], 0);
+    }
+
+    [Fact]
+    public void ListsSheetsByNumberAndPrintsEachToAPdfOfItsPaper()
+    {
+        RunForm(false, (form, lv) =>
+        {
+            Assert.Equal(new[] { "S-01", "S-02", "S-03" }, Column(lv, 0));
+            Assert.Equal(new[] { "1", "2", "3" }, Column(lv, 1));
+            Assert.Equal(new[] { "一层平面图", "二层/平面图", "大样图" }, Column(lv, 2));
+            Assert.Equal(new[] { "A3", "A3", "A4" }, Column(lv, 3));
+            Print(form);
+            Assert.Equal(new[] { "已打印", "已打印", "已打印" }, Column(lv, 5));
+            var files = Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { "S-01 一层平面图.pdf", "S-02 二层_平面图.pdf", "S-03 大样图.pdf" }, files);
+            AssertSize(A3W, A3H, PageSizes(Path.Combine(dir, files[1])).Single());
+            AssertSize(A4W, A4H, PageSizes(Path.Combine(dir, files[2])).Single());
+        });
+    }
+
+    [Fact]
+    public void MergedPrintJoinsCheckedSheetsInListOrderAndLeavesNoTempFolder()
+    {
+        var temps = Directory.GetDirectories(Path.GetTempPath());
+        RunForm(true, (form, lv) =>
+        {
+            // 单击“序号”列两次：第二次倒序
+            var click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
+            var first = Column(lv, 1);
+            click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
+            Assert.Equal(first.Reverse(), Column(lv, 1));
+            Assert.Equal(new[] { "S-03", "S-02", "S-01" }, Column(lv, 0));
+            lv.Items[1].Checked = false;
+            Find<TextBox>(form, "textBox_name").Text = "合并";
+            Print(form);
+            Assert.Equal(new[] { "已打印", "", "已打印" }, Column(lv, 5));
+        });
+        Assert.Equal(new[] { "合并.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+        var pages = PageSizes(Path.Combine(dir, "合并.pdf"));
+        Assert.Equal(2, pages.Length);
+        AssertSize(A4W, A4H, pages[0]);
+        AssertSize(A3W, A3H, pages[1]);
+        Assert.Empty(Directory.GetDirectories(Path.GetTempPath()).Except(temps).Where(d => d != dir));
+    }
+
+    [Fact]
+    public void NothingIsPrintedWithoutACheckedSheetOrAnOutputFolder()
+    {
+        RunForm(false, (form, lv) =>
+        {
+            foreach (ListViewItem item in lv.Items) item.Checked = false;
+            Print(form);
+            lv.Items[0].Checked = true;
+            Find<TextBox>(form, "textBox_path").Text = "";
+            Print(form);
+            Assert.Equal(new[] { "", "", "" }, Column(lv, 5));
+        });
+        Assert.Empty(Directory.GetFiles(dir));
+        Assert.Equal(2, messages);
+    }
+
+    [Fact]
+    public void ExpiryDialogShowsTheServiceDownloadAddress()
+    {
+        using (var form = new VersionExpired_Form())
+        {
+            form.Show();
+            Assert.Equal(ClientManager.ClientTools.TORRERO_DownloadAddress(Application.Version), Find<LinkLabel>(form, "linkLabel_address").Text);
+            Find<Button>(form, "button_close").PerformClick();
+            Assert.False(form.Visible);
+        }
+    }
+}
