@@ -139,12 +139,14 @@ public class PrintTests
         var temps = Directory.GetDirectories(Path.GetTempPath());
         RunForm(true, (form, lv) =>
         {
-            // 单击“序号”列两次：第二次倒序
+            // 每次单击“序号”列，排序方向翻转
             var click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
-            var first = Column(lv, 1);
-            click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
-            Assert.Equal(first.Reverse(), Column(lv, 1));
+            Action sort = () => click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
+            sort();
+            Assert.Equal(new[] { "3", "2", "1" }, Column(lv, 1));
+            sort();
+            Assert.Equal(new[] { "1", "2", "3" }, Column(lv, 1));
+            sort();
             Assert.Equal(new[] { "S-03", "S-02", "S-01" }, Column(lv, 0));
             lv.Items[1].Checked = false;
             Find<TextBox>(form, "textBox_name").Text = "合并";
@@ -156,7 +158,7 @@ public class PrintTests
         Assert.Equal(2, pages.Length);
         AssertSize(A4W, A4H, pages[0]);
         AssertSize(A3W, A3H, pages[1]);
-        Assert.Empty(Directory.GetDirectories(Path.GetTempPath()).Except(temps).Where(d => d != dir));
+        Assert.DoesNotContain(Directory.GetDirectories(Path.GetTempPath()), d => !temps.Contains(d) && d != dir);
     }
 
     [Fact]
