@@ -20,7 +20,7 @@ public class PrintTests
     readonly string dir = Path.Combine(Path.GetTempPath(), "PrintTests_out");
     int messages;
 
-    // 三个打印框（比例100）：标题区内的图号和图名文字；第一个图号最大，以检验按图号排序
+    // Three print boxes at scale 100 with number and title texts in their title areas; the first has the highest number
     static PromptSelectionResult MakeDrawing()
     {
         var db = Application.DocumentManager.Add(null).Database;
@@ -50,7 +50,7 @@ public class PrintTests
             new SelectionFilter(new[] { new TypedValue((int)DxfCode.Start, "INSERT") }));
     }
 
-    // 在设置了标题区的Frame.db上，打开批量打印窗口并执行操作；窗口打开的消息框由计时器关闭
+    // Opens the print dialog on that drawing with title areas set in Frame.db; a timer closes the message boxes it shows
     void RunForm(bool isMerge, Action<acPlotInfoForm, ListView> act)
     {
         string db = PathInfo.GetFramePath(), backup = db + ".bak";
@@ -134,12 +134,12 @@ public class PrintTests
     }
 
     [Fact]
-    public void MergedPrintJoinsCheckedSheetsInListOrderAndLeavesNoTempFolder()
+    public void MergedPrintJoinsTheSheetsInListOrderAndLeavesNoTempFolder()
     {
         var temps = Directory.GetDirectories(Path.GetTempPath());
         RunForm(true, (form, lv) =>
         {
-            // 每次单击“序号”列，排序方向翻转
+            // each click on 序号 turns the order
             var click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
             Action sort = () => click.Invoke(lv, new object[] { new ColumnClickEventArgs(1) });
             sort();
@@ -148,33 +148,35 @@ public class PrintTests
             Assert.Equal(new[] { "1", "2", "3" }, Column(lv, 1));
             sort();
             Assert.Equal(new[] { "S-03", "S-02", "S-01" }, Column(lv, 0));
-            lv.Items[1].Checked = false;
             Find<TextBox>(form, "textBox_name").Text = "合并";
             Print(form);
-            Assert.Equal(new[] { "已打印", "", "已打印" }, Column(lv, 5));
         });
         Assert.Equal(new[] { "合并.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
         var pages = PageSizes(Path.Combine(dir, "合并.pdf"));
-        Assert.Equal(2, pages.Length);
+        Assert.Equal(3, pages.Length);
         AssertSize(A4W, A4H, pages[0]);
-        AssertSize(A3W, A3H, pages[1]);
+        AssertSize(A3W, A3H, pages[2]);
         Assert.DoesNotContain(Directory.GetDirectories(Path.GetTempPath()), d => !temps.Contains(d) && d != dir);
     }
 
     [Fact]
-    public void NothingIsPrintedWithoutACheckedSheetOrAnOutputFolder()
+    public void OnlyCheckedSheetsPrintAndNothingWithoutOneOrAnOutputFolder()
     {
         RunForm(false, (form, lv) =>
         {
             foreach (ListViewItem item in lv.Items) item.Checked = false;
             Print(form);
-            lv.Items[0].Checked = true;
-            Find<TextBox>(form, "textBox_path").Text = "";
+            lv.Items[2].Checked = true;
+            var path = Find<TextBox>(form, "textBox_path");
+            path.Text = "";
             Print(form);
             Assert.Equal(new[] { "", "", "" }, Column(lv, 5));
+            Assert.Equal(2, messages);
+            path.Text = dir;
+            Print(form);
+            Assert.Equal(new[] { "", "", "已打印" }, Column(lv, 5));
         });
-        Assert.Empty(Directory.GetFiles(dir));
-        Assert.Equal(2, messages);
+        Assert.Equal(new[] { "S-03 大样图.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
     }
 
     [Fact]
