@@ -92,6 +92,7 @@ public class PrintTests
         {
             File.Copy(backup, db, true);
             File.Delete(backup);
+            Directory.Delete(dir, true);
         }
     }
 
@@ -150,12 +151,12 @@ public class PrintTests
             Assert.Equal(new[] { "S-03", "S-02", "S-01" }, Column(lv, 0));
             Find<TextBox>(form, "textBox_name").Text = "合并";
             Print(form);
+            Assert.Equal(new[] { "合并.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+            var pages = PageSizes(Path.Combine(dir, "合并.pdf"));
+            Assert.Equal(3, pages.Length);
+            AssertSize(A4W, A4H, pages[0]);
+            AssertSize(A3W, A3H, pages[2]);
         });
-        Assert.Equal(new[] { "合并.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
-        var pages = PageSizes(Path.Combine(dir, "合并.pdf"));
-        Assert.Equal(3, pages.Length);
-        AssertSize(A4W, A4H, pages[0]);
-        AssertSize(A3W, A3H, pages[2]);
         Assert.DoesNotContain(Directory.GetDirectories(Path.GetTempPath()), d => !temps.Contains(d) && d != dir);
     }
 
@@ -175,8 +176,8 @@ public class PrintTests
             path.Text = dir;
             Print(form);
             Assert.Equal(new[] { "", "", "已打印" }, Column(lv, 5));
+            Assert.Equal(new[] { "S-03 大样图.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
         });
-        Assert.Equal(new[] { "S-03 大样图.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
     }
 
     [Fact]
