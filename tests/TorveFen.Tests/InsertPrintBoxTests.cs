@@ -5,11 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using ClassLibrary1;
 using FormsTest2;
 using TorveFen;
+using TorveFen.PlotTools;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
@@ -128,10 +128,7 @@ public class InsertPrintBoxTests
 
             var saved = new Frame().Frames.Find(f => f.Name == "A3").TuMingBox;
             Assert.True(acSubFunction.Extents3dEqual(new Extents3d(new Point3d(300, 10, 0), new Point3d(410, 30, 0)), saved), saved.ToString());
-            // acPlotTools is internal to the plug-in.
-            Type plot = typeof(acSubFunction).Assembly.GetType("TorveFen.PlotTools.acPlotTools");
-            var all = (PromptSelectionResult)plot.GetMethod("GetAllBlocks").Invoke(null, null);
-            var sheets = (List<PrintInfo>)plot.GetMethod("GetSheetInfoList").Invoke(null, new object[] { all.Value, doc, new ProgressBar() });
+            var sheets = acPlotTools.GetAllBlocks().Value.GetSheetInfoList(doc, new ProgressBar());
             Assert.Equal("一层平面图", sheets.Single().TuMing);
         }
         finally
