@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using FormsTest2;
+using TorveFen;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace ClassLibrary1.SmartFrame
@@ -22,18 +23,7 @@ namespace ClassLibrary1.SmartFrame
         /// </summary>
         private void ExportCustomFrame_Form_Load(object sender, EventArgs e)
         {
-            Database db = Application.DocumentManager.MdiActiveDocument.Database;
-            using (Transaction acTrans = db.TransactionManager.StartTransaction())
-            {
-                BlockTable bt = acTrans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
-                foreach (ObjectId id in bt)
-                {
-                    BlockTableRecord btr = acTrans.GetObject(id, OpenMode.ForRead) as BlockTableRecord;
-                    if (btr.Comments.Split(';')[0] == "TZK-franking")
-                        checkedListBox_frames.Items.Add(btr.Name);
-                }
-                acTrans.Commit();
-            }
+            checkedListBox_frames.Items.AddRange(acSubFunction.GetCustomFrameNames(Application.DocumentManager.MdiActiveDocument.Database));
             if (checkedListBox_frames.Items.Count > 0)
                 textBox_name.Text = (string)checkedListBox_frames.Items[0];
         }

@@ -4,6 +4,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
+using TorveFen;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace SmartFrame
@@ -20,18 +21,7 @@ namespace SmartFrame
         /// </summary>
         private void Form_InsertFrame_Load(object sender, EventArgs e)
         {
-            Database db = Application.DocumentManager.MdiActiveDocument.Database;
-            using (Transaction acTrans = db.TransactionManager.StartTransaction())
-            {
-                BlockTable bt = acTrans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
-                foreach (ObjectId id in bt)
-                {
-                    BlockTableRecord btr = acTrans.GetObject(id, OpenMode.ForRead) as BlockTableRecord;
-                    if (btr.Comments.Split(';')[0] == "TZK-franking")
-                        listBox_frames.Items.Add(btr.Name);
-                }
-                acTrans.Commit();
-            }
+            listBox_frames.Items.AddRange(acSubFunction.GetCustomFrameNames(Application.DocumentManager.MdiActiveDocument.Database));
         }
 
         /// <summary>

@@ -249,6 +249,21 @@ namespace TorveFen
         }
 
         /// <summary>
+        /// 图中的自定义图框块定义名称
+        /// </summary>
+        public static string[] GetCustomFrameNames(Database db)
+        {
+            using (Transaction trans = db.TransactionManager.StartTransaction())
+            {
+                BlockTable bt = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForRead);
+                string[] names = bt.Cast<ObjectId>().Select(id => (BlockTableRecord)trans.GetObject(id, OpenMode.ForRead))
+                    .Where(btr => (btr.Comments ?? "").Split(';')[0] == "TZK-franking").Select(btr => btr.Name).ToArray();
+                trans.Commit();
+                return names;
+            }
+        }
+
+        /// <summary>
         /// 块定义中所有图元的范围
         /// </summary>
         public static Extents3d GetExtents3dInBlockReference(BlockTableRecord btr, Transaction trans)
