@@ -27,26 +27,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public struct ObjectId : IComparable<ObjectId>
     {
-        readonly Database db;
-        readonly long h;
-        internal ObjectId(Database database, long handle) { db = database; h = handle; }
+        readonly DBObject o;
+        internal ObjectId(DBObject obj) { o = obj; }
         public static ObjectId Null => default;
-        public bool IsNull => db == null || h == 0;
-        public bool IsValid => !IsNull && db.Find(h) != null;
-        public bool IsErased => Obj?.IsErased ?? false;
-        public Handle Handle => new Handle(h);
-        public Database Database => db;
-        public RXClass ObjectClass => Obj == null ? null : RXClass.Of(Obj.GetType());
-        internal DBObject Obj => db?.Find(h);
+        public bool IsNull => o == null;
+        public bool IsValid => o?.db != null;
+        public bool IsErased => o?.IsErased ?? false;
+        public Handle Handle => new Handle(o?.handle ?? 0);
+        public Database Database => o?.db;
+        public RXClass ObjectClass => o == null ? null : RXClass.Of(o.GetType());
+        internal DBObject Obj => o;
         public DBObject GetObject(OpenMode mode) => GetObject(mode, false);
         public DBObject GetObject(OpenMode mode, bool openErased) => Database.Open(this, openErased);
         public DBObject GetObject(OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => Database.Open(this, openErased);
-        public int CompareTo(ObjectId o) => h.CompareTo(o.h);
-        public static bool operator ==(ObjectId a, ObjectId b) => a.db == b.db && a.h == b.h;
-        public static bool operator !=(ObjectId a, ObjectId b) => !(a == b);
-        public override bool Equals(object o) => o is ObjectId i && i == this;
-        public override int GetHashCode() => h.GetHashCode();
-        public override string ToString() => "(" + h + ")";
+        public int CompareTo(ObjectId other) => Handle.Value.CompareTo(other.Handle.Value);
+        public static bool operator ==(ObjectId a, ObjectId b) => a.o == b.o;
+        public static bool operator !=(ObjectId a, ObjectId b) => a.o != b.o;
+        public override bool Equals(object obj) => obj is ObjectId i && i.o == o;
+        public override int GetHashCode() => o?.GetHashCode() ?? 0;
+        public override string ToString() => "(" + Handle.Value + ")";
     }
 
     public class ObjectIdCollection : IEnumerable<ObjectId>, IDisposable
@@ -75,7 +74,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal ObjectId owner;
         internal List<TypedValue> xdata = new List<TypedValue>();
 
-        public ObjectId ObjectId => db == null ? ObjectId.Null : new ObjectId(db, handle);
+        public ObjectId ObjectId => db == null ? ObjectId.Null : new ObjectId(this);
         public Handle Handle => new Handle(handle);
         public Database Database => db;
         public ObjectId OwnerId => owner;
@@ -275,6 +274,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>Clears the database and builds the default drawing: model and paper space, layer 0, application ACAD, layouts Model and Layout1.</summary>
         internal void Build(long firstHandle = 1)
         {
+            foreach (var o in objects.Values) o.db = null;
             objects.Clear();
             next = firstHandle;
             var bt = new BlockTable();
@@ -289,7 +289,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var ps = bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
             Clayer = lt.Add(new LayerTableRecord { Name = "0" });
             rt.Add(new RegAppTableRecord { Name = "ACAD" });
-            var ld = (DBDictionary)Find(LayoutDictionaryId.Handle.Value);
+            var ld = Get<DBDictionary>(LayoutDictionaryId);
             ld.SetAt("Model", new Layout(true) { LayoutName = "Model", BlockTableRecordId = CurrentSpaceId });
             ld.SetAt("Layout1", new Layout(false) { LayoutName = "Layout1", BlockTableRecordId = ps, TabOrder = 1 });
         }
@@ -310,30 +310,40 @@ namespace Autodesk.AutoCAD.DatabaseServices
             obj.owner = owner;
             if (obj is BlockTableRecord btr)
                 foreach (var e in btr.ents.Where(e => e.db == null)) Add(e, obj.ObjectId);
-            if (obj is Entity ent && ent.layer == null) ent.layer = ((LayerTableRecord)Find(Clayer.Handle.Value))?.Name ?? "0";
+            if (obj is Entity ent && ent.layer == null) ent.layer = Get<LayerTableRecord>(Clayer)?.Name ?? "0";
             return obj.ObjectId;
         }
 
         internal static DBObject Open(ObjectId id, bool openErased)
         {
             if (id.IsNull) throw new Exception(ErrorStatus.NullObjectId);
-            var o = id.Obj ?? throw new Exception(ErrorStatus.UnknownHandle);
+            var o = id.Obj;
+            if (o.db == null) throw new Exception(ErrorStatus.NotInDatabase);
             if (o.IsErased && !openErased) throw new Exception(ErrorStatus.WasErased);
             return o;
         }
 
-        internal T Get<T>(ObjectId id) where T : DBObject => (T)Find(id.Handle.Value);
+        internal T Get<T>(ObjectId id) where T : DBObject => (T)id.Obj;
+
+        /// <summary>Gives the object the wanted handle when that is free.</summary>
+        internal void Rehandle(DBObject o, long h)
+        {
+            if (h <= 0 || h == o.handle || objects.ContainsKey(h)) return;
+            objects.Remove(o.handle);
+            objects[o.handle = h] = o;
+            next = Math.Max(next, h + 1);
+        }
         internal bool HasRegApp(string name) => Get<RegAppTable>(RegAppTableId).Has(name);
 
         public ObjectId GetObjectId(bool createIfNotFound, Handle objHandle, int identifier)
         {
-            if (Find(objHandle.Value) == null) throw new Exception(ErrorStatus.UnknownHandle);
-            return new ObjectId(this, objHandle.Value);
+            var o = Find(objHandle.Value) ?? throw new Exception(ErrorStatus.UnknownHandle);
+            return o.ObjectId;
         }
 
         public bool TryGetObjectId(Handle handle, out ObjectId id)
         {
-            id = Find(handle.Value) == null ? ObjectId.Null : new ObjectId(this, handle.Value);
+            id = Find(handle.Value)?.ObjectId ?? ObjectId.Null;
             return !id.IsNull;
         }
     }

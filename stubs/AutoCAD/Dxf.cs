@@ -41,7 +41,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
             P(0, "SECTION"); P(2, "HEADER");
             P(9, "$ACADVER"); P(1, "AC1024");
-            P(9, "$HANDSEED"); P(5, next.ToString("X"));
             P(9, "$CLAYER"); P(8, Get<LayerTableRecord>(Clayer)?.Name ?? "0");
             P(0, "ENDSEC");
 
@@ -169,23 +168,24 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 }
                 else if (type == "ENDSEC") section = null;
                 else if (type == "ENDBLK") block = null;
+                else if (type == "TABLE") Rehandle(S(2)?.Trim() == "LAYER" ? lt : S(2)?.Trim() == "APPID" ? (DBObject)rt : bt, H(S(5)));
                 else if (type == "LAYER" && section == "TABLES")
                 {
                     var l = (LayerTableRecord)lt.Find(S(2));
-                    if (l == null) lt.Add(l = new LayerTableRecord { Name = S(2) }, H(S(5)));
+                    if (l == null) lt.Add(l = new LayerTableRecord { Name = S(2) }, H(S(5))); else Rehandle(l, H(S(5)));
                     int c = I(62, 7), f = I(70);
                     l.Color = Color.FromColorIndex(ColorMethod.ByAci, (short)Math.Abs(c));
                     l.IsOff = c < 0; l.IsFrozen = (f & 1) != 0; l.IsLocked = (f & 4) != 0; l.IsPlottable = I(290, 1) != 0;
                 }
                 else if (type == "APPID" && section == "TABLES")
                 {
-                    if (!rt.Has(S(2))) rt.Add(new RegAppTableRecord { Name = S(2) }, H(S(5)));
+                    if (!rt.Has(S(2))) rt.Add(new RegAppTableRecord { Name = S(2) }, H(S(5))); else Rehandle(rt.Find(S(2)), H(S(5)));
                 }
                 else if (type == "BLOCK")
                 {
                     var name = S(2);
                     block = bt.Has(name) ? Get<BlockTableRecord>(bt[name]) : null;
-                    if (block == null) bt.Add(block = new BlockTableRecord { Name = name }, H(S(5)));
+                    if (block == null) bt.Add(block = new BlockTableRecord { Name = name }, H(S(5))); else Rehandle(block, H(S(5)));
                     block.Origin = new Point3d(D(10), D(20), D(30));
                     if (S(4) != null) block.Comments = S(4);
                 }

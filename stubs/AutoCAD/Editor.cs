@@ -217,14 +217,15 @@ namespace Autodesk.AutoCAD.EditorInput
         public void UpdateScreen() { }
 
         /// <summary>Prints the message and reads one line; null means cancelled.</summary>
+        static bool empty;
+
         static string Ask(string message)
         {
             Console.Out.Write(message);
             Console.Out.Flush();
-            var s = Console.In.ReadLine();
-            if (s == null) return null;
-            s = s.Trim();
-            return s.Length == 0 || s == "*Cancel*" ? null : s;
+            var s = Console.In.ReadLine()?.Trim();
+            empty = s == "";
+            return string.IsNullOrEmpty(s) || s == "*Cancel*" ? null : s;
         }
 
         Database Db => Document.Database;
@@ -305,10 +306,9 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             Console.Out.Write(options.Message);
             var s = Console.In.ReadLine();
-            if (s == null || s.Trim() == "*Cancel*") return new PromptResult(PromptStatus.Cancel);
-            if (s.Length == 0 && options.UseDefaultValue) s = options.DefaultValue;
-            if (!options.AllowSpaces) s = s.Split(' ')[0];
-            return new PromptResult(PromptStatus.OK, s);
+            if (s != null && s.Length == 0 && options.UseDefaultValue) return new PromptResult(PromptStatus.OK, options.DefaultValue);
+            if (s == null || s.Trim().Length == 0 || s.Trim() == "*Cancel*") return new PromptResult(PromptStatus.Cancel);
+            return new PromptResult(PromptStatus.OK, options.AllowSpaces ? s : s.Trim().Split(' ')[0]);
         }
 
         public PromptDoubleResult GetDouble(string message) => GetDouble(new PromptDoubleOptions(message));
@@ -318,7 +318,7 @@ namespace Autodesk.AutoCAD.EditorInput
             while (true)
             {
                 var s = Ask(options.Message);
-                if (s == null) return new PromptDoubleResult(PromptStatus.Cancel, 0);
+                if (s == null) return new PromptDoubleResult(options.UseDefaultValue && empty ? PromptStatus.OK : PromptStatus.Cancel, options.DefaultValue);
                 if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v)) return new PromptDoubleResult(PromptStatus.OK, v);
                 var k = options.Keywords.Match(s);
                 if (k != null) return new PromptDoubleResult(PromptStatus.Keyword, 0, k);
@@ -333,7 +333,7 @@ namespace Autodesk.AutoCAD.EditorInput
             while (true)
             {
                 var s = Ask(options.Message);
-                if (s == null) return new PromptIntegerResult(PromptStatus.Cancel, 0);
+                if (s == null) return new PromptIntegerResult(options.UseDefaultValue && empty ? PromptStatus.OK : PromptStatus.Cancel, options.DefaultValue);
                 if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var v)) return new PromptIntegerResult(PromptStatus.OK, v);
                 var k = options.Keywords.Match(s);
                 if (k != null) return new PromptIntegerResult(PromptStatus.Keyword, 0, k);
