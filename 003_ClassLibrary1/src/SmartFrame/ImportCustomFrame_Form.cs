@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using FormsTest2;
+using TorveFen;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace ClassLibrary1.SmartFrame
@@ -60,12 +61,10 @@ namespace ClassLibrary1.SmartFrame
                 {
                     BlockTable bt = acTrans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
                     BlockTable sideBt = sideTrans.GetObject(sideDb.BlockTableId, OpenMode.ForRead) as BlockTable;
-                    foreach (ObjectId id in sideBt)
+                    foreach (string name in acSubFunction.GetCustomFrameNames(sideDb))
                     {
-                        BlockTableRecord btr = sideTrans.GetObject(id, OpenMode.ForRead) as BlockTableRecord;
-                        if (btr.Comments.Split(';')[0] != "TZK-franking") continue;
-                        if (bt.Has(btr.Name)) kept.Add(btr.Name);
-                        else ids.Add(id);
+                        if (bt.Has(name)) kept.Add(name);
+                        else ids.Add(sideBt[name]);
                     }
                     sideTrans.Commit();
                     acTrans.Commit();
