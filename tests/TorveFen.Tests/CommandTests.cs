@@ -16,18 +16,6 @@ using Timer = System.Windows.Forms.Timer;
 
 public class CommandTests
 {
-    static ObjectId Add(Database db, Entity ent)
-    {
-        using (Transaction tr = db.TransactionManager.StartTransaction())
-        {
-            var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
-            ObjectId id = space.AppendEntity(ent);
-            tr.AddNewlyCreatedDBObject(ent, true);
-            tr.Commit();
-            return id;
-        }
-    }
-
     static string Output(Action run, string input = "")
     {
         TextWriter oldOut = Console.Out;
@@ -73,7 +61,7 @@ public class CommandTests
     {
         Database db = AcApp.DocumentManager.Add(null).Database;
         var text = new DBText { Position = Point3d.Origin, TextString = "旧", Height = 5 };
-        ObjectId id = Add(db, text);
+        ObjectId id = Drawing.Append(db, text);
         var cmd = new CADCommand();
 
         string first = Output(cmd.DBreadxDATA_Test, id.Handle + "\n");
@@ -107,7 +95,7 @@ public class CommandTests
         var pl = new Polyline();
         pl.AddVertexAt(0, new Point2d(0, 0), 0, 0, 0);
         pl.AddVertexAt(1, new Point2d(10, 5), 0, 0, 0);
-        ObjectId id = Add(db, pl);
+        ObjectId id = Drawing.Append(db, pl);
         string old = Environment.CurrentDirectory;
         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(Path.Combine(dir, "C:", "temp"));
@@ -128,14 +116,9 @@ public class CommandTests
     [Fact]
     public void AddMenuAfterLoadingLeavesOneTorreroMenu()
     {
-        Type init = typeof(CADCommand).Assembly.GetTypes().Single(t => typeof(IExtensionApplication).IsAssignableFrom(t));
-        ((IExtensionApplication)Activator.CreateInstance(init, true)).Initialize();
-        ComponentManager.RaiseItemInitialized();
+        Drawing.LoadPlugin();
         Output(new CADCommand().TORRERO_AddMenu);
-        dynamic bar = AcApp.MenuBar;
-        int found = 0;
-        for (int i = 0; i < bar.Count; i++) if (bar.Item(i).Name == "TORRERO") found++;
-        Assert.Equal(1, found);
+        Assert.Equal(1, Drawing.TorreroMenus());
     }
 
     [Fact]

@@ -15,8 +15,6 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 public class InsertPrintBoxTests
 {
-    static T Ctl<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
-
     // Opens acCharuForm as torrero_InsertPrintBox does, fills it in and presses 插入 once it is shown;
     // a second timer (Mono does not re-enter a busy timer) closes any message box, then the form if
     // it is still open. Returns whether a message box was closed.
@@ -32,11 +30,11 @@ public class InsertPrintBoxTests
             {
                 act.Stop();
                 clicked = true;
-                var combo = Ctl<ComboBox>(form, "comboBox_Frame");
+                var combo = Drawing.Control<ComboBox>(form, "comboBox_Frame");
                 combo.SelectedIndex = combo.Items.IndexOf(frame);
-                Ctl<TextBox>(form, "textBox_Scale").Text = scale;
-                Ctl<RadioButton>(form, portrait ? "radioButton_V" : "radioButton_H").Checked = true;
-                Ctl<Button>(form, "button_Insert").PerformClick();
+                Drawing.Control<TextBox>(form, "textBox_Scale").Text = scale;
+                Drawing.Control<RadioButton>(form, portrait ? "radioButton_V" : "radioButton_H").Checked = true;
+                Drawing.Control<Button>(form, "button_Insert").PerformClick();
             };
             closer.Tick += (s, e) =>
             {
@@ -52,12 +50,6 @@ public class InsertPrintBoxTests
         return boxClosed;
     }
 
-    static List<BlockReference> References(Database db, Transaction tr)
-    {
-        var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead);
-        return space.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<BlockReference>().ToList();
-    }
-
     [Fact]
     public void InsertingAPortraitA4GivesARotatedPrintBoxWithItsOwnDefinitionEachTime()
     {
@@ -67,7 +59,7 @@ public class InsertPrintBoxTests
         InsertWithForm("A4", "50", true, "5000,200\n");
         using (Transaction tr = db.TransactionManager.StartTransaction())
         {
-            var refs = References(db, tr);
+            var refs = Drawing.Space<BlockReference>(db);
             Assert.Equal(2, refs.Count);
             Assert.Equal(new Point3d(100, 200, 0), refs[0].Position);
             Assert.Equal(Math.PI / 2, refs[0].Rotation, 9);
@@ -84,11 +76,7 @@ public class InsertPrintBoxTests
     {
         Document doc = AcadApp.DocumentManager.Add(null);
         Assert.True(InsertWithForm("A3", "abc", false, "100,200\n"));
-        using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
-        {
-            Assert.Empty(References(doc.Database, tr));
-            tr.Commit();
-        }
+        Assert.Empty(Drawing.Space<BlockReference>(doc.Database));
     }
 
     [Fact]
@@ -120,9 +108,9 @@ public class InsertPrintBoxTests
             AcadApp.ShowModelessDialog(form);
             try
             {
-                Ctl<Button>(form, "button_Pick").PerformClick();
-                Ctl<Button>(form, "button_TuMing").PerformClick();
-                Ctl<Button>(form, "button_Save").PerformClick();
+                Drawing.Control<Button>(form, "button_Pick").PerformClick();
+                Drawing.Control<Button>(form, "button_TuMing").PerformClick();
+                Drawing.Control<Button>(form, "button_Save").PerformClick();
             }
             finally { form.Close(); }
 

@@ -82,9 +82,9 @@ public class PrintTests
                 form.Show();
                 System.Windows.Forms.Application.DoEvents();
                 Assert.Equal("批量打印", form.Text);
-                Find<TextBox>(form, "textBox_path").Text = dir;
-                act(form, Find<ListView>(form, "listView1"));
-                Find<Button>(form, "button_close").PerformClick();
+                Drawing.Control<TextBox>(form, "textBox_path").Text = dir;
+                act(form, Drawing.Control<ListView>(form, "listView1"));
+                Drawing.Control<Button>(form, "button_close").PerformClick();
                 Assert.False(form.Visible);
             }
         }
@@ -96,9 +96,7 @@ public class PrintTests
         }
     }
 
-    static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
-    static void Print(Form form) => Find<Button>(form, "button_print").PerformClick();
+    static void Print(Form form) => Drawing.Control<Button>(form, "button_print").PerformClick();
 
     static string[] Column(ListView lv, int col) => lv.Items.Cast<ListViewItem>().Select(x => x.SubItems[col].Text).ToArray();
 
@@ -149,7 +147,7 @@ public class PrintTests
             Assert.Equal(new[] { "1", "2", "3" }, Column(lv, 1));
             sort();
             Assert.Equal(new[] { "S-03", "S-02", "S-01" }, Column(lv, 0));
-            Find<TextBox>(form, "textBox_name").Text = "合并";
+            Drawing.Control<TextBox>(form, "textBox_name").Text = "合并";
             Print(form);
             Assert.Equal(new[] { "合并.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName));
             var pages = PageSizes(Path.Combine(dir, "合并.pdf"));
@@ -168,7 +166,7 @@ public class PrintTests
             foreach (ListViewItem item in lv.Items) item.Checked = false;
             Print(form);
             lv.Items[2].Checked = true;
-            var path = Find<TextBox>(form, "textBox_path");
+            var path = Drawing.Control<TextBox>(form, "textBox_path");
             path.Text = "";
             Print(form);
             Assert.Equal(new[] { "", "", "" }, Column(lv, 5));
@@ -186,8 +184,8 @@ public class PrintTests
         using (var form = new VersionExpired_Form())
         {
             form.Show();
-            Assert.Equal(ClientManager.ClientTools.TORRERO_DownloadAddress(Application.Version), Find<LinkLabel>(form, "linkLabel_address").Text);
-            Find<Button>(form, "button_close").PerformClick();
+            Assert.Equal(ClientManager.ClientTools.TORRERO_DownloadAddress(Application.Version), Drawing.Control<LinkLabel>(form, "linkLabel_address").Text);
+            Drawing.Control<Button>(form, "button_close").PerformClick();
             Assert.False(form.Visible);
         }
     }
