@@ -319,13 +319,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return Matrix3d.Displacement(Position.GetAsVector()) * Matrix3d.Rotation(rotation, Vector3d.ZAxis, Point3d.Origin)
                     * sc * Matrix3d.Displacement(-o.GetAsVector());
             }
-            set
-            {
-                Position = value.Apply(Point3d.Origin + (Definition?.Origin ?? Point3d.Origin).GetAsVector());
-                var x = value.Apply(Vector3d.XAxis);
-                rotation = Norm(Math.Atan2(x.Y, x.X));
-                ScaleFactors = new Scale3d(x.Length, value.Apply(Vector3d.YAxis).Length, value.Apply(Vector3d.ZAxis).Length);
-            }
         }
 
         public override Matrix3d CompoundObjectTransform => BlockTransform;

@@ -8,12 +8,8 @@ namespace Autodesk.AutoCAD.Geometry
         public Point2d(double x, double y) { X = x; Y = y; }
         public double X { get; }
         public double Y { get; }
-        public static Point2d Origin => new Point2d(0, 0);
-        public Vector2d GetVectorTo(Point2d p) => p - this;
         public double GetDistanceTo(Point2d p) => (p - this).Length;
-        public Point3d Convert3d() => new Point3d(X, Y, 0);
         public static Point2d operator +(Point2d p, Vector2d v) => new Point2d(p.X + v.X, p.Y + v.Y);
-        public static Point2d operator -(Point2d p, Vector2d v) => new Point2d(p.X - v.X, p.Y - v.Y);
         public static Vector2d operator -(Point2d a, Point2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
         public static bool operator ==(Point2d a, Point2d b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Point2d a, Point2d b) => !(a == b);
@@ -27,21 +23,9 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector2d(double x, double y) { X = x; Y = y; }
         public double X { get; }
         public double Y { get; }
-        public static Vector2d XAxis => new Vector2d(1, 0);
-        public static Vector2d YAxis => new Vector2d(0, 1);
         public double Length => Math.Sqrt(X * X + Y * Y);
-        public double Angle => Math.Atan2(Y, X) < 0 ? Math.Atan2(Y, X) + 2 * Math.PI : Math.Atan2(Y, X);
-        public static Vector2d operator +(Vector2d a, Vector2d b) => new Vector2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Vector2d a, Vector2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
-        public static Vector2d operator -(Vector2d a) => new Vector2d(-a.X, -a.Y);
         public static Vector2d operator *(Vector2d a, double s) => new Vector2d(a.X * s, a.Y * s);
-        public static Vector2d operator *(double s, Vector2d a) => a * s;
         public static Vector2d operator /(Vector2d a, double s) => new Vector2d(a.X / s, a.Y / s);
-        public static bool operator ==(Vector2d a, Vector2d b) => a.X == b.X && a.Y == b.Y;
-        public static bool operator !=(Vector2d a, Vector2d b) => !(a == b);
-        public override bool Equals(object o) => o is Vector2d v && v == this;
-        public override int GetHashCode() => X.GetHashCode() ^ (Y.GetHashCode() * 31);
-        public override string ToString() => "(" + X + "," + Y + ")";
     }
 
     public struct Point3d
@@ -55,16 +39,9 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector3d GetVectorTo(Point3d p) => p - this;
         public double DistanceTo(Point3d p) => (p - this).Length;
         public Point3d TransformBy(Matrix3d m) => m.Apply(this);
-        public Point3d Add(Vector3d v) => this + v;
-        public Point3d Subtract(Vector3d v) => this - v;
         public Vector3d GetAsVector() => new Vector3d(X, Y, Z);
-        public Point2d Convert2d() => new Point2d(X, Y);
-        public double[] ToArray() => new[] { X, Y, Z };
-        public bool IsEqualTo(Point3d p) => DistanceTo(p) < 1e-10;
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
-        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Point3d operator *(Matrix3d m, Point3d p) => m.Apply(p);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
         public override bool Equals(object o) => o is Point3d p && p == this;
@@ -78,27 +55,17 @@ namespace Autodesk.AutoCAD.Geometry
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
-        public static Vector3d XAxis => new Vector3d(1, 0, 0);
-        public static Vector3d YAxis => new Vector3d(0, 1, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public Vector3d GetNormal() => this / Length;
-        public Vector3d Negate() => -this;
-        public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
-        public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
-        public double GetAngleTo(Vector3d v) => Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(v) / (Length * v.Length))));
         public Vector3d TransformBy(Matrix3d m) => m.Apply(this);
-        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double s) => new Vector3d(a.X * s, a.Y * s, a.Z * s);
-        public static Vector3d operator *(double s, Vector3d a) => a * s;
         public static Vector3d operator /(Vector3d a, double s) => new Vector3d(a.X / s, a.Y / s, a.Z / s);
         public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Vector3d a, Vector3d b) => !(a == b);
         public override bool Equals(object o) => o is Vector3d v && v == this;
         public override int GetHashCode() => X.GetHashCode() ^ (Y.GetHashCode() * 31) ^ (Z.GetHashCode() * 17);
-        public override string ToString() => "(" + X + "," + Y + "," + Z + ")";
     }
 
     public struct Scale3d
@@ -121,7 +88,6 @@ namespace Autodesk.AutoCAD.Geometry
         readonly double[] m;
         public Matrix3d(double[] data) { m = (double[])data.Clone(); }
         double[] A => m ?? Identity.m;
-        public double this[int row, int column] => A[row * 4 + column];
         public double[] ToArray() => (double[])A.Clone();
 
         public static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
@@ -141,11 +107,6 @@ namespace Autodesk.AutoCAD.Geometry
             var o = center.GetAsVector();
             return Displacement(o) * r * Displacement(-o);
         }
-        public static Matrix3d Mirroring(Point3d p) => Scaling(-1, p);
-
-        public Vector3d Translation => new Vector3d(A[3], A[7], A[11]);
-        public Matrix3d PreMultiplyBy(Matrix3d left) => left * this;
-        public Matrix3d PostMultiplyBy(Matrix3d right) => this * right;
         public double Determinant
         {
             get { var a = A; return a[0] * (a[5] * a[10] - a[6] * a[9]) - a[1] * (a[4] * a[10] - a[6] * a[8]) + a[2] * (a[4] * a[9] - a[5] * a[8]); }
@@ -202,20 +163,6 @@ namespace Autodesk.AutoCAD.Geometry
             return new Vector3d(a[0] * v.X + a[1] * v.Y + a[2] * v.Z, a[4] * v.X + a[5] * v.Y + a[6] * v.Z, a[8] * v.X + a[9] * v.Y + a[10] * v.Z);
         }
 
-        public static bool operator ==(Matrix3d x, Matrix3d y)
-        {
-            for (int i = 0; i < 16; i++) if (x.A[i] != y.A[i]) return false;
-            return true;
-        }
-        public static bool operator !=(Matrix3d x, Matrix3d y) => !(x == y);
-        public override bool Equals(object o) => o is Matrix3d x && x == this;
-        public override int GetHashCode() => A[3].GetHashCode() ^ A[7].GetHashCode() ^ A[0].GetHashCode();
-        public override string ToString()
-        {
-            var a = A;
-            return "((" + a[0] + "," + a[1] + "," + a[2] + "," + a[3] + "),(" + a[4] + "," + a[5] + "," + a[6] + "," + a[7] + "),("
-                + a[8] + "," + a[9] + "," + a[10] + "," + a[11] + "),(" + a[12] + "," + a[13] + "," + a[14] + "," + a[15] + "))";
-        }
     }
 
     public struct Extents2d
@@ -228,9 +175,6 @@ namespace Autodesk.AutoCAD.Geometry
         public Extents2d(double minX, double minY, double maxX, double maxY) : this(new Point2d(minX, minY), new Point2d(maxX, maxY)) { }
         public Point2d MinPoint { get; private set; }
         public Point2d MaxPoint { get; private set; }
-        public void AddPoint(Point2d p) => this = new Extents2d(new Point2d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y)),
-            new Point2d(Math.Max(MaxPoint.X, p.X), Math.Max(MaxPoint.Y, p.Y)));
-        public void AddExtents(Extents2d e) { AddPoint(e.MinPoint); AddPoint(e.MaxPoint); }
         public static bool operator ==(Extents2d a, Extents2d b) => a.MinPoint == b.MinPoint && a.MaxPoint == b.MaxPoint;
         public static bool operator !=(Extents2d a, Extents2d b) => !(a == b);
         public override bool Equals(object o) => o is Extents2d e && e == this;
@@ -247,7 +191,6 @@ namespace Autodesk.AutoCAD.Geometry
         }
         public Point3d MinPoint { get; private set; }
         public Point3d MaxPoint { get; private set; }
-        public void Set(Point3d min, Point3d max) => this = new Extents3d(min, max);
         public void AddPoint(Point3d p)
         {
             MinPoint = new Point3d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y), Math.Min(MinPoint.Z, p.Z));

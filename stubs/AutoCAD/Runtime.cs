@@ -10,76 +10,26 @@ namespace Autodesk.AutoCAD.Runtime
         public static RXClass GetClass(Type type) => RXClass.Of(type);
         public virtual object Clone() => MemberwiseClone();
         public virtual void CopyFrom(RXObject other) { }
-        public bool IsDisposed { get; private set; }
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 
     public sealed class RXClass : RXObject
     {
-        static readonly Dictionary<Type, RXClass> classes = new Dictionary<Type, RXClass>();
-        static readonly Dictionary<Type, string[]> names = new Dictionary<Type, string[]>
+        static readonly Dictionary<Type, string> names = new Dictionary<Type, string>
         {
-            { typeof(DBObject), new[] { "AcDbObject", "" } }, { typeof(Entity), new[] { "AcDbEntity", "" } },
-            { typeof(Line), new[] { "AcDbLine", "LINE" } }, { typeof(Polyline), new[] { "AcDbPolyline", "LWPOLYLINE" } },
-            { typeof(DBText), new[] { "AcDbText", "TEXT" } }, { typeof(MText), new[] { "AcDbMText", "MTEXT" } },
-            { typeof(BlockReference), new[] { "AcDbBlockReference", "INSERT" } }, { typeof(Surface), new[] { "AcDbSurface", "SURFACE" } },
-            { typeof(BlockTableRecord), new[] { "AcDbBlockTableRecord", "BLOCK_RECORD" } }, { typeof(LayerTableRecord), new[] { "AcDbLayerTableRecord", "LAYER" } },
-            { typeof(RegAppTableRecord), new[] { "AcDbRegAppTableRecord", "APPID" } }, { typeof(Layout), new[] { "AcDbLayout", "LAYOUT" } },
-            { typeof(PlotSettings), new[] { "AcDbPlotSettings", "PLOTSETTINGS" } }, { typeof(DBDictionary), new[] { "AcDbDictionary", "DICTIONARY" } },
-            { typeof(BlockTable), new[] { "AcDbBlockTable", "TABLE" } }, { typeof(LayerTable), new[] { "AcDbLayerTable", "TABLE" } },
-            { typeof(RegAppTable), new[] { "AcDbRegAppTable", "TABLE" } },
+            { typeof(Entity), "" }, { typeof(Polyline), "LWPOLYLINE" }, { typeof(DBText), "TEXT" }, { typeof(BlockReference), "INSERT" },
         };
 
-        RXClass(Type t)
-        {
-            var n = names.TryGetValue(t, out var v) ? v : new[] { "AcDb" + t.Name, t.Name.ToUpperInvariant() };
-            Name = n[0];
-            DxfName = n[1];
-            var b = t.BaseType;
-            if (b != null && typeof(RXObject).IsAssignableFrom(b)) MyParent = Of(b);
-        }
-
-        internal static RXClass Of(Type t)
-        {
-            lock (classes)
-            {
-                if (!classes.TryGetValue(t, out var c)) classes[t] = c = new RXClass(t);
-                return c;
-            }
-        }
-
-        public string Name { get; }
+        RXClass(Type t) { DxfName = names.TryGetValue(t, out var n) ? n : t.Name.ToUpperInvariant(); }
+        internal static RXClass Of(Type t) => new RXClass(t);
         public string DxfName { get; }
-        public RXClass MyParent { get; }
-        public bool IsDerivedFrom(RXClass other)
-        {
-            for (var c = this; c != null; c = c.MyParent) if (c == other) return true;
-            return false;
-        }
-        public override string ToString() => Name;
-    }
-
-    [Flags]
-    public enum CommandFlags
-    {
-        Modal = 0, Transparent = 1, UsePickSet = 2, Redraw = 4, NoPerspective = 8, NoMultiple = 16, NoTileMode = 32,
-        NoPaperSpace = 64, NoOem = 256, Undefined = 512, InProgress = 1024, Defun = 2048, NoNewStack = 65536,
-        NoInternalLock = 131072, DocReadLock = 524288, DocExclusiveLock = 1048576, Session = 2097152, Interruptible = 4194304,
-        NoHistory = 8388608, NoUndoMarker = 16777216, NoBlockEditor = 33554432, NoActionRecording = 67108864, ActionMacro = 134217728,
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class CommandMethodAttribute : Attribute
     {
         public CommandMethodAttribute(string globalName) { GlobalName = globalName; }
-        public CommandMethodAttribute(string globalName, CommandFlags flags) : this(globalName) { Flags = flags; }
-        public CommandMethodAttribute(string groupName, string globalName, CommandFlags flags) : this(globalName, flags) { GroupName = groupName; }
-        public CommandMethodAttribute(string groupName, string globalName, string localizedNameId, CommandFlags flags)
-            : this(groupName, globalName, flags) { LocalizedNameId = localizedNameId; }
         public string GlobalName { get; }
-        public string GroupName { get; }
-        public string LocalizedNameId { get; }
-        public CommandFlags Flags { get; }
     }
 
     public interface IExtensionApplication

@@ -16,15 +16,10 @@ namespace Autodesk.Windows
 
 namespace Autodesk.AutoCAD.Windows
 {
-    [Flags]
-    public enum DockSides { None = 0, Left = 0x1000, Right = 0x2000, Top = 0x4000, Bottom = 0x8000 }
+    public enum DockSides { }
 }
 
 namespace Autodesk.AutoCAD.Internal
 {
-    public static class Utils
-    {
-        public static void SetFocusToDwgView() { }
-        public static void PostCommandPrompt() { }
-    }
+    public static class Utils { }
 }
