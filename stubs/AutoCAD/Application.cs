@@ -65,8 +65,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             var db = new Database(false, true);
             db.DxfIn(fileName, null);
-            db.Filename = Path.GetFullPath(fileName);
-            return MdiActiveDocument = new Document(db, db.Filename);
+            return MdiActiveDocument = new Document(db, Path.GetFullPath(fileName));
         }
 
         /// <summary>A new document holding the default drawing, made active; the template is not read.</summary>

@@ -10,9 +10,9 @@ using Exception = Autodesk.AutoCAD.Runtime.Exception;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum OpenMode { ForRead = 0, ForWrite = 1, ForNotify = 2 }
+    public enum OpenMode { ForRead = 0, ForWrite = 1 }
 
-    public enum DwgVersion { Unknown = -1, AC1009 = 16, AC1012 = 18, AC1014 = 21, AC1015 = 23, AC1800 = 27, AC1021 = 27, AC1024 = 29, AC1027 = 31, AC1032 = 33, Current = 33, Newest = 33, MC0To0 = 0 }
+    public enum DwgVersion { AC1024 = 29, Current = 33 }
 
     public struct Handle
     {
@@ -25,22 +25,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => Value.ToString("X");
     }
 
-    public struct ObjectId : IComparable<ObjectId>
+    public struct ObjectId
     {
         readonly DBObject o;
         internal ObjectId(DBObject obj) { o = obj; }
         public static ObjectId Null => default;
         public bool IsNull => o == null;
-        public bool IsValid => o?.db != null;
         public bool IsErased => o?.IsErased ?? false;
         public Handle Handle => new Handle(o?.handle ?? 0);
         public Database Database => o?.db;
-        public RXClass ObjectClass => o == null ? null : RXClass.Of(o.GetType());
         internal DBObject Obj => o;
         public DBObject GetObject(OpenMode mode) => GetObject(mode, false);
         public DBObject GetObject(OpenMode mode, bool openErased) => Database.Open(this, openErased);
-        public DBObject GetObject(OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => Database.Open(this, openErased);
-        public int CompareTo(ObjectId other) => Handle.Value.CompareTo(other.Handle.Value);
         public static bool operator ==(ObjectId a, ObjectId b) => a.o == b.o;
         public static bool operator !=(ObjectId a, ObjectId b) => a.o != b.o;
         public override bool Equals(object obj) => obj is ObjectId i && i.o == o;
@@ -54,14 +50,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectIdCollection() { }
         public ObjectIdCollection(ObjectId[] ids) { list.AddRange(ids); }
         public int Count => list.Count;
-        public ObjectId this[int index] { get => list[index]; set => list[index] = value; }
         public int Add(ObjectId id) { list.Add(id); return list.Count - 1; }
-        public bool Contains(ObjectId id) => list.Contains(id);
-        public int IndexOf(ObjectId id) => list.IndexOf(id);
-        public void Remove(ObjectId id) => list.Remove(id);
-        public void RemoveAt(int index) => list.RemoveAt(index);
-        public void Clear() => list.Clear();
-        public void CopyTo(ObjectId[] array, int index) => list.CopyTo(array, index);
         public IEnumerator<ObjectId> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
         public void Dispose() { }
@@ -71,18 +60,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         internal Database db;
         internal long handle;
-        internal ObjectId owner;
         internal List<TypedValue> xdata = new List<TypedValue>();
 
         public ObjectId ObjectId => db == null ? ObjectId.Null : new ObjectId(this);
         public Handle Handle => new Handle(handle);
         public Database Database => db;
-        public ObjectId OwnerId => owner;
         public bool IsErased { get; private set; }
-        public bool IsWriteEnabled { get; private set; }
-        public bool IsReadEnabled => true;
-        public void UpgradeOpen() => IsWriteEnabled = true;
-        public void DowngradeOpen() => IsWriteEnabled = false;
+        public void UpgradeOpen() { }
+        public void DowngradeOpen() { }
         public void Erase() => Erase(true);
         public virtual void Erase(bool erasing) => IsErased = erasing;
 
@@ -135,7 +120,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var c = (DBObject)MemberwiseClone();
             c.db = null;
             c.handle = 0;
-            c.owner = ObjectId.Null;
             c.IsErased = false;
             c.xdata = new List<TypedValue>(xdata);
             c.CopyLists();
@@ -149,10 +133,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public sealed class ResultBuffer : IEnumerable, IDisposable
     {
         readonly List<TypedValue> list = new List<TypedValue>();
-        public ResultBuffer() { }
         public ResultBuffer(params TypedValue[] values) { list.AddRange(values); }
         public void Add(TypedValue value) => list.Add(value);
-        public void Add(object value) => list.Add((TypedValue)value);
         public TypedValue[] AsArray() => list.ToArray();
         public ResultBufferEnumerator GetEnumerator() => new ResultBufferEnumerator(list);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -184,68 +166,23 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => "(" + TypeCode + "," + Value + ")";
     }
 
-    public enum DxfCode
-    {
-        Invalid = -9999, XDictionary = -6, PReactors = -5, Operator = -4, XDataStart = -3, FirstEntityId = -2, HeaderId = -2, End = -1,
-        Start = 0, Text = 1, XRefPath = 1, ShapeName = 2, BlockName = 2, AttributeTag = 2, SymbolTableName = 2, MlineStyleName = 2,
-        SymbolTableRecordName = 2, AttributePrompt = 3, DimStyleName = 3, LinetypeProse = 3, TextFontFile = 3, Description = 3,
-        DimPostString = 3, TextBigFontFile = 4, DimensionAlternativePrefixSuffix = 4, CLShapeName = 4, SymbolTableRecordComments = 4,
-        Handle = 5, DimensionBlock = 5, LinetypeName = 6, DimBlk1 = 6, TextStyleName = 7, DimBlk2 = 7, LayerName = 8, CLShapeText = 9,
-        XCoordinate = 10, YCoordinate = 20, ZCoordinate = 30, Elevation = 38, Thickness = 39, Real = 40, TxtSize = 40,
-        TxtStyleXScale = 41, TxtStylePSize = 42, ShapeXOffset = 44, ShapeYOffset = 45, ShapeScale = 46, PixelScale = 47,
-        LinetypeScale = 48, DashLength = 49, Angle = 50, ViewportTwist = 51, Visibility = 60, LayerLinetype = 61, Color = 62,
-        HasSubentities = 66, ViewportVisibility = 67, ViewportActive = 68, ViewportNumber = 69, Int16 = 70, ViewMode = 71,
-        RegAppFlags = 71, TxtStyleFlags = 71, Int32 = 90, Subclass = 100, EmbeddedObjectStart = 101, ControlString = 102,
-        DimVarHandle = 105, UcsOrg = 110, UcsOrientationX = 111, UcsOrientationY = 112, XReal = 140, Int64 = 160, XInt16 = 170,
-        NormalX = 210, NormalY = 220, NormalZ = 230, XXInt16 = 270, Int8 = 280, RenderMode = 281, Bool = 290, XTextString = 300,
-        BinaryChunk = 310, ArbitraryHandle = 320, SoftPointerId = 330, HardPointerId = 340, SoftOwnershipId = 350,
-        HardOwnershipId = 360, LineWeight = 370, PlotStyleNameType = 380, PlotStyleNameId = 390, ExtendedInt16 = 400,
-        LayoutName = 410, ColorRgb = 420, ColorName = 430, Alpha = 440, Comment = 999, ExtendedDataAsciiString = 1000,
-        ExtendedDataRegAppName = 1001, ExtendedDataControlString = 1002, ExtendedDataLayerName = 1003,
-        ExtendedDataBinaryChunk = 1004, ExtendedDataHandle = 1005, ExtendedDataXCoordinate = 1010,
-        ExtendedDataWorldXCoordinate = 1011, ExtendedDataWorldXDisp = 1012, ExtendedDataWorldXDir = 1013,
-        ExtendedDataYCoordinate = 1020, ExtendedDataWorldYCoordinate = 1021, ExtendedDataWorldYDisp = 1022,
-        ExtendedDataWorldYDir = 1023, ExtendedDataZCoordinate = 1030, ExtendedDataWorldZCoordinate = 1031,
-        ExtendedDataWorldZDisp = 1032, ExtendedDataWorldZDir = 1033, ExtendedDataReal = 1040, ExtendedDataDist = 1041,
-        ExtendedDataScale = 1042, ExtendedDataInteger16 = 1070, ExtendedDataInteger32 = 1071,
-    }
+    public enum DxfCode { Start = 0, ExtendedDataAsciiString = 1000, ExtendedDataRegAppName = 1001 }
 
     public class TransactionManager
     {
-        readonly Database db;
-        internal readonly List<Transaction> active = new List<Transaction>();
-        internal TransactionManager(Database database) { db = database; }
-        public Transaction StartTransaction() { var t = new Transaction(this); active.Add(t); return t; }
-        public Transaction TopTransaction => active.LastOrDefault();
-        public int NumberOfActiveTransactions => active.Count;
+        internal TransactionManager() { }
+        public Transaction StartTransaction() => new Transaction();
         public void AddNewlyCreatedDBObject(DBObject obj, bool add) { }
-        public DBObject GetObject(ObjectId id, OpenMode mode) => Database.Open(id, false);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => Database.Open(id, openErased);
     }
 
     /// <summary>No undo is kept: changes stay whether or not the transaction is committed.</summary>
     public class Transaction : IDisposable
     {
-        internal Transaction(TransactionManager tm) { TransactionManager = tm; }
-        public TransactionManager TransactionManager { get; }
+        internal Transaction() { }
         public DBObject GetObject(ObjectId id, OpenMode mode) => Database.Open(id, false);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => Database.Open(id, openErased);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => Database.Open(id, openErased);
         public void AddNewlyCreatedDBObject(DBObject obj, bool add) { }
-        public void Commit() => TransactionManager.active.Remove(this);
-        public void Abort() => TransactionManager.active.Remove(this);
-        public bool IsDisposed { get; private set; }
-        public void Dispose() { IsDisposed = true; TransactionManager.active.Remove(this); }
-    }
-
-    public abstract class HostApplicationServices
-    {
-        static Database working;
-        public static Database WorkingDatabase
-        {
-            get => working != null && !working.IsDisposed ? working : ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument?.Database;
-            set => working = value;
-        }
+        public void Commit() { }
+        public void Dispose() { }
     }
 
     public partial class Database : IDisposable
@@ -255,12 +192,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
-            TransactionManager = new TransactionManager(this);
+            TransactionManager = new TransactionManager();
             Build();
         }
 
         public TransactionManager TransactionManager { get; }
-        public string Filename { get; internal set; } = "";
         public ObjectId BlockTableId { get; private set; }
         public ObjectId LayerTableId { get; private set; }
         public ObjectId RegAppTableId { get; private set; }
@@ -268,8 +204,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId PlotSettingsDictionaryId { get; private set; }
         public ObjectId CurrentSpaceId { get; internal set; }
         public ObjectId Clayer { get; set; }
-        public bool IsDisposed { get; private set; }
-        public void Dispose() => IsDisposed = true;
+        public void Dispose() { }
 
         /// <summary>Clears the database and builds the default drawing: model and paper space, layer 0, application ACAD, layouts Model and Layout1.</summary>
         internal void Build(long firstHandle = 1)
@@ -278,28 +213,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
             objects.Clear();
             next = firstHandle;
             var bt = new BlockTable();
-            BlockTableId = Add(bt, ObjectId.Null);
+            BlockTableId = Add(bt);
             var lt = new LayerTable();
-            LayerTableId = Add(lt, ObjectId.Null);
+            LayerTableId = Add(lt);
             var rt = new RegAppTable();
-            RegAppTableId = Add(rt, ObjectId.Null);
-            LayoutDictionaryId = Add(new DBDictionary(), ObjectId.Null);
-            PlotSettingsDictionaryId = Add(new DBDictionary(), ObjectId.Null);
+            RegAppTableId = Add(rt);
+            LayoutDictionaryId = Add(new DBDictionary());
+            PlotSettingsDictionaryId = Add(new DBDictionary());
             CurrentSpaceId = bt.Add(new BlockTableRecord { Name = BlockTableRecord.ModelSpace });
-            var ps = bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
+            bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
             Clayer = lt.Add(new LayerTableRecord { Name = "0" });
             rt.Add(new RegAppTableRecord { Name = "ACAD" });
             var ld = Get<DBDictionary>(LayoutDictionaryId);
-            ld.SetAt("Model", new Layout(true) { LayoutName = "Model", BlockTableRecordId = CurrentSpaceId });
-            ld.SetAt("Layout1", new Layout(false) { LayoutName = "Layout1", BlockTableRecordId = ps, TabOrder = 1 });
+            ld.SetAt("Model", new Layout(true) { LayoutName = "Model" });
+            ld.SetAt("Layout1", new Layout(false) { LayoutName = "Layout1" });
         }
 
         internal DBObject Find(long h) => objects.TryGetValue(h, out var o) ? o : null;
 
-        internal IEnumerable<DBObject> Objects => objects.Values;
-
         /// <summary>Makes the object resident with the wanted handle when it is free, else with the next one.</summary>
-        internal ObjectId Add(DBObject obj, ObjectId owner, long wanted = 0)
+        internal ObjectId Add(DBObject obj, long wanted = 0)
         {
             if (obj.db != null) throw new Exception(ErrorStatus.InvalidInput, "eAlreadyInDb");
             long h = wanted > 0 && !objects.ContainsKey(wanted) ? wanted : next;
@@ -307,9 +240,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             objects[h] = obj;
             obj.db = this;
             obj.handle = h;
-            obj.owner = owner;
             if (obj is BlockTableRecord btr)
-                foreach (var e in btr.ents.Where(e => e.db == null)) Add(e, obj.ObjectId);
+                foreach (var e in btr.ents.Where(e => e.db == null)) Add(e);
             if (obj is Entity ent && ent.layer == null) ent.layer = Get<LayerTableRecord>(Clayer)?.Name ?? "0";
             return obj.ObjectId;
         }
@@ -334,18 +266,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             next = Math.Max(next, h + 1);
         }
         internal bool HasRegApp(string name) => Get<RegAppTable>(RegAppTableId).Has(name);
-
-        public ObjectId GetObjectId(bool createIfNotFound, Handle objHandle, int identifier)
-        {
-            var o = Find(objHandle.Value) ?? throw new Exception(ErrorStatus.UnknownHandle);
-            return o.ObjectId;
-        }
-
-        public bool TryGetObjectId(Handle handle, out ObjectId id)
-        {
-            id = Find(handle.Value)?.ObjectId ?? ObjectId.Null;
-            return !id.IsNull;
-        }
 
         /// <summary>Copies block definitions (with their entities, XData, layers, applications and nested definitions) into another database; only block table records are supported, and a definition whose name is already there is kept (Ignore).</summary>
         public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
@@ -374,7 +294,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public enum DuplicateRecordCloning { NotApplicable = 0, Ignore = 1, Replace = 2, Xref = 3, MangleName = 4, Merge = 5 }
+    public enum DuplicateRecordCloning { Ignore = 1 }
 
     public sealed class IdMapping : IDisposable
     {
@@ -387,7 +307,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal SymbolTableRecord Find(string name) =>
             records.FirstOrDefault(r => !r.IsErased && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
         public bool Has(string key) => Find(key) != null;
-        public bool Has(ObjectId id) => records.Any(r => !r.IsErased && r.ObjectId == id);
         public ObjectId this[string key] => (Find(key) ?? throw new Exception(ErrorStatus.KeyNotFound)).ObjectId;
 
         public ObjectId Add(SymbolTableRecord value) => Add(value, 0);
@@ -398,7 +317,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (string.IsNullOrEmpty(value.Name)) throw new Exception(ErrorStatus.InvalidInput);
             if (Has(value.Name)) throw new Exception(ErrorStatus.DuplicateRecordName);
             records.Add(value);
-            return db.Add(value, ObjectId, wanted);
+            return db.Add(value, wanted);
         }
 
         public SymbolTableEnumerator GetEnumerator() => new SymbolTableEnumerator(records.Where(r => !r.IsErased).Select(r => r.ObjectId).ToList());
@@ -434,7 +353,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsOff { get; set; }
         public bool IsFrozen { get; set; }
         public bool IsLocked { get; set; }
-        public string Description { get; set; } = "";
     }
 
     public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable
@@ -444,8 +362,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public static string PaperSpace => "*Paper_Space";
         public string Comments { get; set; } = "";
         public Point3d Origin { get; set; }
-        public bool IsLayout => Name.StartsWith("*Model_Space", StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase);
-        public bool IsAnonymous => Name.StartsWith("*");
 
         public ObjectId AppendEntity(Entity entity) => Append(entity, 0);
 
@@ -453,21 +369,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             if (entity.db != null) throw new Exception(ErrorStatus.InvalidInput, "eAlreadyInDb");
             ents.Add(entity);
-            return db == null ? ObjectId.Null : db.Add(entity, ObjectId, wanted);
+            return db == null ? ObjectId.Null : db.Add(entity, wanted);
         }
 
         internal IEnumerable<Entity> Live => ents.Where(e => !e.IsErased);
         public BlockTableRecordEnumerator GetEnumerator() => new BlockTableRecordEnumerator(this);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        public ObjectIdCollection GetBlockReferenceIds(bool directOnly, bool forceValidity)
-        {
-            var c = new ObjectIdCollection();
-            if (db != null)
-                foreach (var r in db.Objects.OfType<BlockReference>().Where(r => !r.IsErased && r.BlockTableRecord == ObjectId).OrderBy(r => r.handle))
-                    c.Add(r.ObjectId);
-            return c;
-        }
 
         internal override void CopyLists() => ents = new List<Entity>();
     }
@@ -497,20 +404,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         readonly List<DBDictionaryEntry> entries = new List<DBDictionaryEntry>();
         int IndexOf(string key) => entries.FindIndex(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase));
-        public int Count => entries.Count;
         public bool Contains(string key) => IndexOf(key) >= 0;
-        public bool Contains(ObjectId id) => entries.Any(e => e.Value == id);
         public ObjectId GetAt(string key) => IndexOf(key) is int i && i >= 0 ? entries[i].Value : throw new Exception(ErrorStatus.KeyNotFound);
 
         public ObjectId SetAt(string searchKey, DBObject newValue)
         {
-            var id = newValue.db == null ? db.Add(newValue, ObjectId) : newValue.ObjectId;
+            var id = newValue.db == null ? db.Add(newValue) : newValue.ObjectId;
             int i = IndexOf(searchKey);
             if (i >= 0) entries[i] = new DBDictionaryEntry(searchKey, id); else entries.Add(new DBDictionaryEntry(searchKey, id));
             return id;
         }
 
-        public void Remove(string key) { int i = IndexOf(key); if (i < 0) throw new Exception(ErrorStatus.KeyNotFound); entries.RemoveAt(i); }
         public IEnumerator<DBDictionaryEntry> GetEnumerator() => entries.ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -525,20 +429,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
 namespace Autodesk.AutoCAD.Colors
 {
-    public enum ColorMethod { ByLayer = 192, ByBlock = 193, ByColor = 194, ByAci = 195, ByPen = 196, Foreground = 197, LayerOff = 198, LayerFrozen = 199, None = 200 }
+    public enum ColorMethod { ByAci = 195 }
 
     public sealed class Color
     {
-        Color(ColorMethod m, short i) { ColorMethod = m; ColorIndex = i; }
-        public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex) =>
-            colorIndex == 256 ? new Color(ColorMethod.ByLayer, 256) : colorIndex == 0 ? new Color(ColorMethod.ByBlock, 0) : new Color(colorMethod, colorIndex);
-        public ColorMethod ColorMethod { get; }
+        Color(short i) { ColorIndex = i; }
+        public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex) => new Color(colorIndex);
         public short ColorIndex { get; }
-        public bool IsByLayer => ColorMethod == ColorMethod.ByLayer;
-        public bool IsByBlock => ColorMethod == ColorMethod.ByBlock;
-        public bool IsByAci => ColorMethod == ColorMethod.ByAci;
-        public override bool Equals(object o) => o is Color c && c.ColorMethod == ColorMethod && c.ColorIndex == ColorIndex;
-        public override int GetHashCode() => ColorIndex;
-        public override string ToString() => IsByLayer ? "BYLAYER" : IsByBlock ? "BYBLOCK" : ColorIndex.ToString();
     }
 }

@@ -279,7 +279,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var normal = new Vector3d(Nx, Ny, Nz);
             switch (e)
             {
-                case Line l: l.StartPoint = new Point3d(X, Y, Z); l.EndPoint = new Point3d(X1, Y1, Z1); l.Normal = normal; break;
+                case Line l: l.StartPoint = new Point3d(X, Y, Z); l.EndPoint = new Point3d(X1, Y1, Z1); break;
                 case Polyline p: p.Normal = normal; break;
                 case DBText t: t.Position = new Point3d(X, Y, Z); t.AlignmentPoint = new Point3d(X1, Y1, Z1); break;
                 case MText m: m.Location = new Point3d(X, Y, Z); m.Contents = contents.ToString(); break;

@@ -11,11 +11,8 @@ using Exception = Autodesk.AutoCAD.Runtime.Exception;
 namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
-    public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
-    public enum AttachmentPoint
-    {
-        TopLeft = 1, TopCenter = 2, TopRight = 3, MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6, BottomLeft = 7, BottomCenter = 8, BottomRight = 9,
-    }
+    public enum TextVerticalMode { TextBase = 0, TextVerticalMid = 2, TextTop = 3 }
+    public enum AttachmentPoint { TopLeft = 1 }
 
     public abstract class Entity : DBObject
     {
@@ -31,19 +28,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public ObjectId LayerId
-        {
-            get => db?.Get<LayerTable>(db.LayerTableId).Find(Layer)?.ObjectId ?? ObjectId.Null;
-            set => Layer = ((LayerTableRecord)value.GetObject(OpenMode.ForRead)).Name;
-        }
+        public ObjectId LayerId { set => Layer = ((LayerTableRecord)value.GetObject(OpenMode.ForRead)).Name; }
 
         public int ColorIndex { get; set; } = 256;
-        public Color Color { get => Color.FromColorIndex(ColorMethod.ByAci, (short)ColorIndex); set => ColorIndex = value.ColorIndex; }
         public bool Visible { get; set; } = true;
-        public ObjectId BlockId => owner;
         public virtual Matrix3d CompoundObjectTransform => Matrix3d.Identity;
         public void Draw() { }
-        public string BlockName => (owner.Obj as BlockTableRecord)?.Name ?? "";
 
         public Extents3d GeometricExtents
         {
@@ -97,10 +87,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Line(Point3d pointer1, Point3d pointer2) { StartPoint = pointer1; EndPoint = pointer2; }
         public Point3d StartPoint { get; set; }
         public Point3d EndPoint { get; set; }
-        public double Length => StartPoint.DistanceTo(EndPoint);
-        public Vector3d Delta => EndPoint - StartPoint;
-        public double Angle => Norm(Math.Atan2(Delta.Y, Delta.X));
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         internal override IEnumerable<Point3d> Points(Matrix3d m, int depth) => new[] { m.Apply(StartPoint), m.Apply(EndPoint) };
         public override void TransformBy(Matrix3d m) { StartPoint = m.Apply(StartPoint); EndPoint = m.Apply(EndPoint); }
     }
@@ -111,14 +97,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         List<Vertex> vs = new List<Vertex>();
 
         public Polyline() { }
-        public Polyline(int vertices) { }
         public int NumberOfVertices => vs.Count;
         public bool Closed { get; set; }
         public double Elevation { get; set; }
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth) =>
             vs.Insert(index, new Vertex { P = pt, Bulge = bulge, StartWidth = startWidth, EndWidth = endWidth });
-        public void RemoveVertexAt(int index) => vs.RemoveAt(index);
         public Point2d GetPoint2dAt(int index) => vs[index].P;
         public Point3d GetPoint3dAt(int index) => new Point3d(vs[index].P.X, vs[index].P.Y, Elevation);
         public void SetPointAt(int index, Point2d pt) { var v = vs[index]; v.P = pt; vs[index] = v; }
@@ -127,33 +111,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double GetStartWidthAt(int index) => vs[index].StartWidth;
         public double GetEndWidthAt(int index) => vs[index].EndWidth;
         internal void SetWidth(int index, bool start, double w) { var v = vs[index]; if (start) v.StartWidth = w; else v.EndWidth = w; vs[index] = v; }
-        public Point3d StartPoint => GetPoint3dAt(0);
-        public Point3d EndPoint => Closed ? GetPoint3dAt(0) : GetPoint3dAt(vs.Count - 1);
         int Segments => Closed ? vs.Count : Math.Max(0, vs.Count - 1);
-
-        public double Length
-        {
-            get
-            {
-                double l = 0;
-                for (int i = 0; i < Segments; i++)
-                {
-                    double c = vs[i].P.GetDistanceTo(vs[(i + 1) % vs.Count].P), b = vs[i].Bulge;
-                    l += b == 0 ? c : c * (4 * Math.Atan(Math.Abs(b))) / (2 * Math.Sin(2 * Math.Atan(Math.Abs(b))));
-                }
-                return l;
-            }
-        }
-
-        public double Area
-        {
-            get
-            {
-                double a = 0;
-                for (int i = 0; i < vs.Count; i++) a += vs[i].P.X * vs[(i + 1) % vs.Count].P.Y - vs[(i + 1) % vs.Count].P.X * vs[i].P.Y;
-                return Math.Abs(a) / 2;
-            }
-        }
 
         internal override IEnumerable<Point3d> Points(Matrix3d m, int depth)
         {
@@ -207,7 +165,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TextHorizontalMode HorizontalMode { get; set; }
         public TextVerticalMode VerticalMode { get; set; }
         public bool IsDefaultAlignment => HorizontalMode == TextHorizontalMode.TextLeft && VerticalMode == TextVerticalMode.TextBase;
-        public void AdjustAlignment(Database alignmentDb) => position = Position;
 
         double Width => TextWidth(TextString, Height, WidthFactor);
 
@@ -340,9 +297,5 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public class Surface : Entity
-    {
-        internal override IEnumerable<Point3d> Points(Matrix3d m, int depth) => Enumerable.Empty<Point3d>();
-        public override void TransformBy(Matrix3d transform) { }
-    }
+    public class Surface { }
 }

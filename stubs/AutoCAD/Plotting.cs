@@ -12,10 +12,10 @@ using Exception = Autodesk.AutoCAD.Runtime.Exception;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum PlotType { Display = 0, Extents = 1, Limits = 2, View = 3, Window = 4, Layout = 5 }
-    public enum StdScaleType { ScaleToFit = 0, StdScale1To1 = 16, StdScale1To2 = 17, StdScale1To10 = 21, StdScale1To100 = 26 }
-    public enum PlotPaperUnit { Inches = 0, Millimeters = 1, Pixels = 2 }
-    public enum PlotRotation { Degrees000 = 0, Degrees090 = 1, Degrees180 = 2, Degrees270 = 3 }
+    public enum PlotType { Extents = 1, Window = 4 }
+    public enum StdScaleType { ScaleToFit = 0 }
+    public enum PlotPaperUnit { Millimeters = 1 }
+    public enum PlotRotation { Degrees000 = 0, Degrees090 = 1 }
 
     public class PlotSettings : DBObject
     {
@@ -29,23 +29,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point2d PlotPaperSize { get; internal set; }
         public Extents2d PlotWindowArea { get; internal set; }
         public PlotRotation PlotRotation { get; internal set; }
-        public PlotType PlotType { get; internal set; }
-        public bool PlotCentered { get; internal set; }
-        public bool UseStandardScale { get; internal set; }
-        public StdScaleType StdScaleType { get; internal set; }
-        public PlotPaperUnit PlotPaperUnits { get; internal set; } = PlotPaperUnit.Millimeters;
         public bool ShowPlotStyles { get; set; }
         public bool DrawViewportsFirst { get; set; }
-        public bool PlotPlotStyles { get; set; } = true;
 
         public override void CopyFrom(RXObject other)
         {
             if (!(other is PlotSettings p)) throw new Exception(ErrorStatus.WrongObjectType);
             ModelType = p.ModelType; PlotSettingsName = p.PlotSettingsName; PlotConfigurationName = p.PlotConfigurationName;
             CanonicalMediaName = p.CanonicalMediaName; CurrentStyleSheet = p.CurrentStyleSheet; PlotPaperSize = p.PlotPaperSize;
-            PlotWindowArea = p.PlotWindowArea; PlotRotation = p.PlotRotation; PlotType = p.PlotType; PlotCentered = p.PlotCentered;
-            UseStandardScale = p.UseStandardScale; StdScaleType = p.StdScaleType; PlotPaperUnits = p.PlotPaperUnits;
-            ShowPlotStyles = p.ShowPlotStyles; DrawViewportsFirst = p.DrawViewportsFirst; PlotPlotStyles = p.PlotPlotStyles;
+            PlotWindowArea = p.PlotWindowArea; PlotRotation = p.PlotRotation;
+            ShowPlotStyles = p.ShowPlotStyles; DrawViewportsFirst = p.DrawViewportsFirst;
         }
 
         public void AddToPlotSettingsDictionary(Database database) =>
@@ -54,40 +47,29 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class Layout : PlotSettings
     {
-        public Layout() : base(false) { }
-        internal Layout(bool model) : base(model) { PlotType = model ? PlotType.Display : PlotType.Layout; }
+        internal Layout(bool model) : base(model) { }
         public string LayoutName { get => PlotSettingsName; set => PlotSettingsName = value; }
-        public int TabOrder { get; set; }
-        public ObjectId BlockTableRecordId { get; set; }
     }
 
     public sealed class LayoutManager
     {
         public static LayoutManager Current { get; } = new LayoutManager();
         public string CurrentLayout { get; set; } = "Model";
-        DBDictionary Layouts { get { var db = HostApplicationServices.WorkingDatabase; return db.Get<DBDictionary>(db.LayoutDictionaryId); } }
-        public int LayoutCount => Layouts.Count;
-        public bool LayoutExists(string name) => Layouts.Contains(name);
+        DBDictionary Layouts { get { var db = ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument?.Database; return db.Get<DBDictionary>(db.LayoutDictionaryId); } }
         public ObjectId GetLayoutId(string name) => Layouts.Contains(name) ? Layouts.GetAt(name) : ObjectId.Null;
     }
 }
 
 namespace Autodesk.AutoCAD.PlottingServices
 {
-    public enum MatchingPolicy { MatchDisabled = 1, MatchEnabled = 2, MatchEnabledCustom = 3, MatchEnabledTmpCustom = 4 }
-    public enum ProcessPlotState { NotPlotting = 0, ForegroundPlotting = 1, BackgroundPlotting = 2 }
+    public enum MatchingPolicy { MatchEnabled = 2 }
+    public enum ProcessPlotState { NotPlotting = 0, ForegroundPlotting = 1 }
     public enum PreviewEndPlotStatus { Normal = 0, Plot = 1, Cancel = 2, Next = 3, Previous = 4 }
     [Flags] public enum PreviewEngineFlags { Plot = 1, Previous = 2, Next = 4 }
     public enum PlotMessageIndex
     {
         DialogTitle = 0, CancelJobButtonMessage = 1, CancelSheetButtonMessage = 2, SheetSetProgressCaption = 3,
-        SheetProgressCaption = 4, Status = 5, SheetName = 6, MaxPlotMessageIndex = 6,
-    }
-
-    public class PlotConfig : RXObject
-    {
-        public PlotConfig(string deviceName) { DeviceName = deviceName; }
-        public string DeviceName { get; }
+        SheetProgressCaption = 4, Status = 5, SheetName = 6,
     }
 
     public class PlotInfo : RXObject
@@ -95,13 +77,11 @@ namespace Autodesk.AutoCAD.PlottingServices
         public ObjectId Layout { get; set; }
         public PlotSettings OverrideSettings { get; set; }
         public PlotSettings ValidatedSettings { get; internal set; }
-        public PlotConfig DeviceOverride { get; set; }
-        public bool IsValidated { get; internal set; }
     }
 
     public class PlotInfoValidator : RXObject
     {
-        public MatchingPolicy MediaMatchingPolicy { get; set; } = MatchingPolicy.MatchDisabled;
+        public MatchingPolicy MediaMatchingPolicy { get; set; }
 
         public void Validate(PlotInfo info)
         {
@@ -110,7 +90,6 @@ namespace Autodesk.AutoCAD.PlottingServices
             var v = new PlotSettings(src.ModelType);
             v.CopyFrom(src);
             info.ValidatedSettings = v;
-            info.IsValidated = true;
         }
     }
 
@@ -186,14 +165,6 @@ namespace Autodesk.AutoCAD.PlottingServices
             SetMedia(plotSet, media.Count > 0 ? media[i] : ("", 0, 0));
         }
 
-        public void SetCanonicalMediaName(PlotSettings plotSet, string mediaName)
-        {
-            var m = Media(plotSet.PlotConfigurationName);
-            int i = m.FindIndex(x => x.Name == mediaName);
-            if (i < 0) throw new Exception(ErrorStatus.InvalidInput);
-            SetMedia(plotSet, m[i]);
-        }
-
         static void SetMedia(PlotSettings s, (string Name, double Width, double Height) m)
         {
             s.CanonicalMediaName = m.Name;
@@ -212,13 +183,12 @@ namespace Autodesk.AutoCAD.PlottingServices
         public void SetPlotType(PlotSettings plotSet, PlotType plotType)
         {
             if (plotType == PlotType.Window && plotSet.PlotWindowArea == default(Extents2d)) throw new Exception(ErrorStatus.InvalidInput);
-            plotSet.PlotType = plotType;
         }
 
-        public void SetUseStandardScale(PlotSettings plotSet, bool useStandard) => plotSet.UseStandardScale = useStandard;
-        public void SetStdScaleType(PlotSettings plotSet, StdScaleType scaleType) => plotSet.StdScaleType = scaleType;
-        public void SetPlotPaperUnits(PlotSettings plotSet, PlotPaperUnit units) => plotSet.PlotPaperUnits = units;
-        public void SetPlotCentered(PlotSettings plotSet, bool isCentered) => plotSet.PlotCentered = isCentered;
+        public void SetUseStandardScale(PlotSettings plotSet, bool useStandard) { }
+        public void SetStdScaleType(PlotSettings plotSet, StdScaleType scaleType) { }
+        public void SetPlotPaperUnits(PlotSettings plotSet, PlotPaperUnit units) { }
+        public void SetPlotCentered(PlotSettings plotSet, bool isCentered) { }
         public void SetPlotRotation(PlotSettings plotSet, PlotRotation rotationType) => plotSet.PlotRotation = rotationType;
         public void RefreshLists(PlotSettings plotSet) { }
     }
@@ -252,7 +222,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         List<PlotSettings> pages = new List<PlotSettings>();
 
         internal PlotEngine(bool isPreview) { preview = isPreview; }
-        public bool IsBackgroundPackaging => false;
 
         public void BeginPlot(PlotProgressDialog plotProgress, object parameters)
         {
@@ -300,7 +269,7 @@ namespace Autodesk.AutoCAD.PlottingServices
                     var p = pages[i];
                     double w = p.PlotPaperSize.X, h = p.PlotPaperSize.Y;
                     if (w <= 0 || h <= 0) { w = 210; h = 297; }
-                    if (p.PlotRotation == PlotRotation.Degrees090 || p.PlotRotation == PlotRotation.Degrees270) { var t = w; w = h; h = t; }
+                    if (p.PlotRotation == PlotRotation.Degrees090) { var t = w; w = h; h = t; }
                     doc.SetPageSize(new iTextSharp.text.Rectangle((float)(w * 72 / 25.4), (float)(h * 72 / 25.4)));
                     if (i == 0) doc.Open(); else doc.NewPage();
                     doc.Add(new iTextSharp.text.Paragraph("Drawing: " + docName));
@@ -320,19 +289,11 @@ namespace Autodesk.AutoCAD.PlottingServices
         public void Dispose() => Stop();
     }
 
-    /// <summary>Keeps the progress values and messages; shows no window.</summary>
+    /// <summary>Keeps the progress values; shows no window.</summary>
     public class PlotProgressDialog : IDisposable
     {
-        readonly Dictionary<PlotMessageIndex, string> messages = new Dictionary<PlotMessageIndex, string>();
-        public PlotProgressDialog(bool isPreview, int numberOfSheets, bool showCancelSheetButton)
-        {
-            IsPreview = isPreview;
-            NumberOfSheets = numberOfSheets;
-        }
-        public bool IsPreview { get; }
-        public int NumberOfSheets { get; }
-        public void set_PlotMsgString(PlotMessageIndex index, string value) => messages[index] = value;
-        public string get_PlotMsgString(PlotMessageIndex index) => messages.TryGetValue(index, out var s) ? s : "";
+        public PlotProgressDialog(bool isPreview, int numberOfSheets, bool showCancelSheetButton) { }
+        public void set_PlotMsgString(PlotMessageIndex index, string value) { }
         public bool IsVisible { get; set; }
         public int LowerPlotProgressRange { get; set; }
         public int UpperPlotProgressRange { get; set; }
@@ -340,8 +301,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         public int LowerSheetProgressRange { get; set; }
         public int UpperSheetProgressRange { get; set; }
         public int SheetProgressPos { get; set; }
-        public bool IsPlotCancelled { get; set; }
-        public bool IsSheetCancelled { get; set; }
         public void OnBeginPlot() { }
         public void OnEndPlot() { }
         public void OnBeginSheet() { }

@@ -40,18 +40,13 @@ namespace Autodesk.AutoCAD.Runtime
 
     public enum ErrorStatus
     {
-        OK = 0, NotImplementedYet = 3, NotApplicable = 4, InvalidInput = 5, AmbiguousInput = 7, InvalidIndex = 13,
-        DuplicateKey = 19, InvalidKey = 20, KeyNotFound = 24, NullObjectId = 82, WasErased = 84, NotOpenForWrite = 86,
-        InvalidExtents = 90, DuplicateRecordName = 100, BadDxfSequence = 116, RegappIdNotFound = 137, NoDatabase = 147,
-        NotInDatabase = 148, FileNotFound = 150, InvalidDxfCode = 158, DwgNotRecoverable = 202, InvalidPlotInfo = 460,
-        WrongObjectType = 34, EndOfFile = 42, NullHandle = 114, UnknownHandle = 115,
+        InvalidInput = 5, InvalidIndex = 13, KeyNotFound = 24, NullObjectId = 82, WasErased = 84, InvalidExtents = 90, DuplicateRecordName = 100,
+        BadDxfSequence = 116, RegappIdNotFound = 137, NoDatabase = 147, NotInDatabase = 148, InvalidPlotInfo = 460, WrongObjectType = 34,
     }
 
     public class Exception : System.Exception
     {
-        public Exception() : this(ErrorStatus.NotApplicable) { }
         public Exception(ErrorStatus errorStatus) : this(errorStatus, "e" + errorStatus) { }
-        public Exception(ErrorStatus errorStatus, string message) : base(message) { ErrorStatus = errorStatus; }
-        public ErrorStatus ErrorStatus { get; }
+        public Exception(ErrorStatus errorStatus, string message) : base(message) { }
     }
 }
