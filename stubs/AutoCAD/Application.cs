@@ -1,9 +1,7 @@
 // Stand-in for AutoCAD's .NET API: the application, documents, dialogs and menus (Autodesk.AutoCAD.ApplicationServices).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;

@@ -44,7 +44,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => "(" + Handle.Value + ")";
     }
 
-    public class ObjectIdCollection : IEnumerable<ObjectId>, IDisposable
+    public class ObjectIdCollection : IEnumerable<ObjectId>
     {
         readonly List<ObjectId> list = new List<ObjectId>();
         public ObjectIdCollection() { }
@@ -53,7 +53,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int Add(ObjectId id) { list.Add(id); return list.Count - 1; }
         public IEnumerator<ObjectId> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
-        public void Dispose() { }
     }
 
     public abstract class DBObject : RXObject
@@ -68,8 +67,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsErased { get; private set; }
         public void UpgradeOpen() { }
         public void DowngradeOpen() { }
-        public void Erase() => Erase(true);
-        public virtual void Erase(bool erasing) => IsErased = erasing;
+        public void Erase() => IsErased = true;
 
         /// <summary>Setting replaces the data of every application named by a 1001 group; other applications keep theirs.</summary>
         public ResultBuffer XData
@@ -130,7 +128,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => GetType().FullName;
     }
 
-    public sealed class ResultBuffer : IEnumerable, IDisposable
+    public sealed class ResultBuffer : IEnumerable
     {
         readonly List<TypedValue> list = new List<TypedValue>();
         public ResultBuffer(params TypedValue[] values) { list.AddRange(values); }
@@ -138,7 +136,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TypedValue[] AsArray() => list.ToArray();
         public ResultBufferEnumerator GetEnumerator() => new ResultBufferEnumerator(list);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        public void Dispose() { }
         public override string ToString() => "(" + string.Join(",", list.Select(t => t.ToString())) + ")";
     }
 
@@ -296,10 +293,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public enum DuplicateRecordCloning { Ignore = 1 }
 
-    public sealed class IdMapping : IDisposable
-    {
-        public void Dispose() { }
-    }
+    public sealed class IdMapping { }
 
     public abstract class SymbolTable : DBObject, IEnumerable
     {
