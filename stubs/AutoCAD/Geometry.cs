@@ -58,6 +58,7 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public Vector3d GetNormal() => this / Length;
+        public override string ToString() => "(" + X + "," + Y + "," + Z + ")";
         public Vector3d TransformBy(Matrix3d m) => m.Apply(this);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator /(Vector3d a, double s) => new Vector3d(a.X / s, a.Y / s, a.Z / s);
@@ -88,6 +89,12 @@ namespace Autodesk.AutoCAD.Geometry
         public Matrix3d(double[] data) { m = (double[])data.Clone(); }
         double[] A => m ?? Identity.m;
         public double[] ToArray() => (double[])A.Clone();
+        public override string ToString()
+        {
+            var a = A;
+            return "((" + a[0] + "," + a[1] + "," + a[2] + "," + a[3] + "),(" + a[4] + "," + a[5] + "," + a[6] + "," + a[7] + "),("
+                + a[8] + "," + a[9] + "," + a[10] + "," + a[11] + "),(" + a[12] + "," + a[13] + "," + a[14] + "," + a[15] + "))";
+        }
 
         public static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
         public static Matrix3d Displacement(Vector3d v) =>
