@@ -41,7 +41,8 @@ namespace ClassLibrary1
                     stream.Close();
                 }
             }
-            catch (IOException)
+            // A missing file or folder is not in use.
+            catch (IOException e) when (!(e is FileNotFoundException || e is DirectoryNotFoundException))
             {
                 return true;
             }

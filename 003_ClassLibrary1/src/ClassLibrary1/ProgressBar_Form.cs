@@ -75,11 +75,9 @@ namespace ClassLibrary1
                     LayerTools.SetLayerColor(id, 7);
 
                     PromptSelectionResult PSresult;
-                    // A window over the full double range, filtered to INSERT, picks up every
-                    // block reference in the current space.
-                    Point3d lb = new Point3d(double.MinValue, double.MinValue, 0.0);
-                    Point3d rt = new Point3d(double.MaxValue, double.MaxValue, 0.0);
-                    PSresult = ed.SelectCrossingWindow(lb, rt, sfilter);
+                    // Selecting all, filtered to INSERT, picks up every block reference, also those
+                    // outside the current view.
+                    PSresult = ed.SelectAll(sfilter);
                     if (PSresult.Status == PromptStatus.OK)
                     {
 
@@ -99,8 +97,8 @@ namespace ClassLibrary1
                             {
                                 BlockReference insertblock = ent as BlockReference;
                                 // Only references rotated by a whole multiple of 90 degrees pass,
-                                // with a remainder under 0.0001 rad.
-                                if (insertblock.Rotation % (Math.PI / 2) < 0.0001)
+                                // within 0.0001 rad on either side of it.
+                                if (Math.Abs(Math.IEEERemainder(insertblock.Rotation, Math.PI / 2)) < 0.0001)
                                 {
                                     // X and Y scales must be exactly equal, since one scale factor
                                     // is applied to the frame below.

@@ -18,12 +18,11 @@ namespace EntTools
     public static class DWGTools
     {
         /// <summary>
-        /// These three are read once, when the class is first used, and stay bound to the document
-        /// that was active then.
+        /// These three are read on each use, so they follow the document that is active then.
         /// </summary>
-        static Document acDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-        static Database acCurDb = acDoc.Database;
-        static Editor acEd = acDoc.Editor;
+        static Document acDoc => Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+        static Database acCurDb => acDoc.Database;
+        static Editor acEd => acDoc.Editor;
 
 
         /// <summary>
@@ -33,16 +32,18 @@ namespace EntTools
         /// <param name="sourcePt">原点</param>
         /// <param name="acScale">缩放比</param>
         /// <param name="angle">旋转角度</param>
-        public static void acGetMatrix3d(Point3d targetPt, Point3d sourcePt, double acScale, double angle)
+        /// <returns>先位移，再旋转，最后缩放</returns>
+        public static Matrix3d acGetMatrix3d(Point3d targetPt, Point3d sourcePt, double acScale, double angle)
         {
             //缩放矩阵
-            Matrix3d.Scaling(acScale, sourcePt);
+            Matrix3d scaling = Matrix3d.Scaling(acScale, sourcePt);
 
             //位移矩阵
-            Matrix3d.Displacement(targetPt.GetVectorTo(sourcePt));
+            Matrix3d displacement = Matrix3d.Displacement(targetPt.GetVectorTo(sourcePt));
 
             //旋转矩阵
-            Matrix3d.Rotation(angle, Vector3d.ZAxis, sourcePt);
+            Matrix3d rotation = Matrix3d.Rotation(angle, Vector3d.ZAxis, sourcePt);
+            return scaling * rotation * displacement;
         }
         /// <summary>
         /// 输出属性到记事本txt

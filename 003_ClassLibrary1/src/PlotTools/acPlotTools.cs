@@ -243,6 +243,7 @@ namespace TorveFen.PlotTools
                             {
                                 // If settings fail, the method returns after OnBeginPlot. The
                                 // using blocks still dispose the dialog and the engine.
+                                Application.SetSystemVariable("BACKGROUNDPLOT", acSSM);
                                 return;
                             }
 
@@ -284,6 +285,7 @@ namespace TorveFen.PlotTools
                             acPlProgDlg.OnEndPlot();
                             acPlEng.EndPlot(null);
                         }
+                        Application.SetSystemVariable("BACKGROUNDPLOT", acSSM);
                     }
                 }
             }
@@ -371,6 +373,8 @@ namespace TorveFen.PlotTools
 
                             acPlProgDlg.OnBeginPlot();
                             acPlProgDlg.IsVisible = true;
+                            // One plot holds every sheet's document.
+                            acPlEng.BeginPlot(acPlProgDlg, null);
 
                             for (var i = 0; i < PlotSheetNumber; i++)
                             {
@@ -378,8 +382,9 @@ namespace TorveFen.PlotTools
                                 if (!GetPlotInfo(out var acPlInfo, acLayout, acSheets[i].Extent2d, acDevice,
                                     acSheets[i].MeidaName, acPlStyle, acTrans))
                                 {
-                                    // A sheet whose settings fail ends the loop. The plot is still
-                                    // closed below.
+                                    // A sheet whose settings fail ends the loop. A shared document
+                                    // already begun is closed here, and the plot below.
+                                    if (ismultiprint && i > 0) acPlEng.EndDocument(null);
                                     break;
                                 }
 
@@ -390,7 +395,6 @@ namespace TorveFen.PlotTools
                                     // document and later sheets only add pages.
                                     if (i == 0)
                                     {
-                                        acPlEng.BeginPlot(acPlProgDlg, null);
                                         acPlEng.BeginDocument(
                                             acPlInfo,
                                             acDoc.Name, null, 1, true, fullFileName
@@ -399,10 +403,11 @@ namespace TorveFen.PlotTools
                                 }
                                 else
                                 {
-                                    acPlEng.BeginPlot(acPlProgDlg, null);
+                                    // Each sheet gets its own file, numbered after the drawing
+                                    // and layout name, e.g. D:\a\b-Model-2.
                                     acPlEng.BeginDocument(
                                         acPlInfo,
-                                        acDoc.Name, null, 1, true, fileName);
+                                        acDoc.Name, null, 1, true, fileName + "-" + (i + 1));
                                 }
 
                                 acPlProgDlg.set_PlotMsgString(
@@ -544,6 +549,8 @@ namespace TorveFen.PlotTools
                     if (!GetPlotInfo(out var acPlInfo, acLayout, acSheet.Extent2d, acDevice,
                         acSheet.MeidaName, acPlStyle, acTrans))
                     {
+                        acPlProgDlg.Dispose();
+                        Application.SetSystemVariable("BACKGROUNDPLOT", acSSM);
                         return PreviewEndPlotStatus.Cancel;
                     }
 
@@ -606,6 +613,7 @@ namespace TorveFen.PlotTools
                             endPlotStatus = endPage.Status;
                         }
                     }
+                    Application.SetSystemVariable("BACKGROUNDPLOT", acSSM);
                 }
             }
 
@@ -615,8 +623,8 @@ namespace TorveFen.PlotTools
         #region 获取打印相关实体块
 
         /// <summary>
-        /// Selects every block reference that crosses a window spanning all of the double range.
-        /// Only INSERT entities pass the filter.
+        /// Selects every block reference, also those outside the current view. Only INSERT
+        /// entities pass the filter.
         /// </summary>
         public static PromptSelectionResult GetAllBlocks()
         {
@@ -626,10 +634,6 @@ namespace TorveFen.PlotTools
 
             PromptSelectionResult psr;
 
-            var start = new Point3d(double.MinValue, double.MinValue, 0);
-            var end = new Point3d(double.MaxValue, double.MaxValue, 0);
-
-
             using (var acTrans = acCurDb.TransactionManager.StartTransaction())
             {
                 acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForRead);
@@ -638,7 +642,7 @@ namespace TorveFen.PlotTools
                     new TypedValue((int) DxfCode.Start, "INSERT")
                 };
                 var filter = new SelectionFilter(values);
-                psr = ed.SelectCrossingWindow(start, end, filter);
+                psr = ed.SelectAll(filter);
             }
 
             return psr;
@@ -677,6 +681,7 @@ namespace TorveFen.PlotTools
                 ms.AppendEntity(line);
                 trans.AddNewlyCreatedDBObject(line, true);
                 ms.DowngradeOpen();
+                trans.Commit();
             }
 
 

@@ -109,6 +109,8 @@ namespace SmartFrame
             if (e.Button == MouseButtons.Right) return;
             ListView listViewCurrent = (ListView)sender;
             ListViewHitTestInfo hitTestInfo = listViewCurrent.HitTest(e.Location);
+            // A double-click below the last row hits no item.
+            if (hitTestInfo.Item == null) return;
 
             //获取编辑项
             clickedItem = hitTestInfo.Item;
@@ -326,8 +328,7 @@ namespace SmartFrame
         /// </summary>
         private void UpdateProgressBarValue(int value)
         {
-            // In button_editAll_Click this is called from the Task.Run thread, so the control must
-            // be updated through Invoke.
+            // Called from another thread, the control must be updated through Invoke.
             if (progressBar1.InvokeRequired)
             {
                 progressBar1.Invoke(new Action(() =>
@@ -344,7 +345,7 @@ namespace SmartFrame
         /// <summary>
         /// 修改全部图框单击响应
         /// </summary>
-        private async void button_editAll_Click(object sender, EventArgs e)
+        private void button_editAll_Click(object sender, EventArgs e)
         {
 
             if (isProgramExecuting) return;
@@ -380,12 +381,9 @@ namespace SmartFrame
                     //初始化进度条
                     InitiProgressBar(blockTableRecordsEnumerator, new Point(340, 300));
 
-                    //执行异步任务
-                    await Task.Run(() =>
+                    //执行任务，不使用异步任务，数据库对象只能在主线程中访问
                     {
                         int num = 0;
-                        // This loop runs on a thread-pool thread. The enumerator and the
-                        // transaction are shared with the UI thread, which waits on the await.
                         while (blockTableRecordsEnumerator.MoveNext())
                         {
                             // num starts at 0, so values run from 0 to count-1 and stay below the
@@ -414,11 +412,8 @@ namespace SmartFrame
                             }
 
                         }
-                    });
+                    }
 
-                    // After the await the method resumes on the UI thread, so the commit and the
-                    // progress-bar change run there. The document lock is held through the whole
-                    // await.
                     acTrans.Commit();
                 }
                 progressBar1.Visible = false;
@@ -468,67 +463,80 @@ namespace SmartFrame
             // the lists are filled.
             Hide();
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            using (doc.LockDocument())
+            try
             {
-                Editor ed = doc.Editor;
-                Database acCurDb = doc.Database;
-                using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
+                using (doc.LockDocument())
                 {
-                    //获取图框
-                    while (true)
+                    Editor ed = doc.Editor;
+                    Database acCurDb = doc.Database;
+                    using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                     {
-                        //从CAD选择图框并获取XDATA信息
-                        PromptEntityOptions prEntOptions = new PromptEntityOptions("\n选择需要编辑的图框");
-                        // The reject message must be set before AddAllowedClass, or the AutoCAD
-                        // API throws.
-                        prEntOptions.SetRejectMessage("请重新选择图框");
-                        // The true argument allows BlockReference only as an exact match; any
-                        // other pick shows the reject message.
-                        prEntOptions.AddAllowedClass(typeof(BlockReference), true);
-                        PromptEntityResult prEntResult = ed.GetEntity(prEntOptions);
-                        //先判断是否鼠标选择物体
-                        if (prEntResult.Status == PromptStatus.OK)
+                        //获取图框
+                        while (true)
                         {
-                            Entity entity = acTrans.GetObject(prEntResult.ObjectId, OpenMode.ForRead) as Entity;
-                            if (entity is BlockReference)
+                            //从CAD选择图框并获取XDATA信息
+                            PromptEntityOptions prEntOptions = new PromptEntityOptions("\n选择需要编辑的图框");
+                            // The reject message must be set before AddAllowedClass, or the AutoCAD
+                            // API throws.
+                            prEntOptions.SetRejectMessage("请重新选择图框");
+                            // The true argument allows BlockReference only as an exact match; any
+                            // other pick shows the reject message.
+                            prEntOptions.AddAllowedClass(typeof(BlockReference), true);
+                            PromptEntityResult prEntResult = ed.GetEntity(prEntOptions);
+                            //先判断是否鼠标选择物体
+                            if (prEntResult.Status == PromptStatus.OK)
                             {
-                                //判断是否是块参照且为程序指定图框
-                                BlockReference blockReference = entity as BlockReference;
-                                BlockTableRecord acBltrcd = acTrans.GetObject(blockReference.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
-                                // A frame is recognised only by the first ';'-separated part of
-                                // the definition's Comments. Empty Comments never matches.
-                                if (acBltrcd.Comments.Split(';')[0] == "TZK-franking")
+                                Entity entity = acTrans.GetObject(prEntResult.ObjectId, OpenMode.ForRead) as Entity;
+                                if (entity is BlockReference)
                                 {
-                                    //记录编辑框ID
-                                    pickObjectId = acBltrcd.ObjectId;
-                                    //编辑框参照块名称
-                                    label_name.Text = "当前图框参照块名称：" + acBltrcd.Name;
-                                    //获取图框属性信息
-                                    isGetFrame = GetFrameXdata(acBltrcd, acTrans, ed);
-                                    //获取完成立刻退出无限循环
-                                    break;
+                                    //判断是否是块参照且为程序指定图框
+                                    BlockReference blockReference = entity as BlockReference;
+                                    BlockTableRecord acBltrcd = acTrans.GetObject(blockReference.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
+                                    // A frame is recognised only by the first ';'-separated part of
+                                    // the definition's Comments. Empty Comments never matches.
+                                    if (acBltrcd.Comments.Split(';')[0] == "TZK-franking")
+                                    {
+                                        //记录编辑框ID
+                                        pickObjectId = acBltrcd.ObjectId;
+                                        //编辑框参照块名称
+                                        label_name.Text = "当前图框参照块名称：" + acBltrcd.Name;
+                                        //获取图框属性信息
+                                        isGetFrame = GetFrameXdata(acBltrcd, acTrans, ed);
+                                        //获取完成立刻退出无限循环
+                                        break;
+                                    }
                                 }
                             }
+                            else
+                            {
+                                // Esc or any non-OK status leaves the loop without calling
+                                // GetFrameXdata, so the previous lists and isGetFrame stay as they
+                                // were.
+                                break;
+                            }
                         }
-                        else
-                        {
-                            // Esc or any non-OK status leaves the loop without calling
-                            // GetFrameXdata, so the previous lists and isGetFrame stay as they
-                            // were.
-                            break;
-                        }
+                        //关闭当前事务状态
+                        //注意这条语句执行后所有之前打开的数据对象句柄都会失效，也就无法正常访问
+                        acTrans.Commit();
                     }
-                    //关闭当前事务状态
-                    //注意这条语句执行后所有之前打开的数据对象句柄都会失效，也就无法正常访问
-                    acTrans.Commit();
                 }
+                // The lists hold only strings and ObjectIds, so they can still be read after the
+                // transaction has ended.
+                ListViewRefresh(listView_role, list_V_role);
+                ListViewRefresh(listView_lable, list_V_lable);
             }
-            // The lists hold only strings and ObjectIds, so they can still be read after the
-            // transaction has ended.
-            ListViewRefresh(listView_role, list_V_role);
-            ListViewRefresh(listView_lable, list_V_lable);
-            Show();
-            isProgramExecuting = false;
+            catch (System.Exception ex)
+            {
+                // Frame data that cannot be read, such as a field index used twice, is reported
+                // and leaves no frame picked.
+                isGetFrame = false;
+                MessageBox.Show(this, ex.Message, "CAD消息");
+            }
+            finally
+            {
+                Show();
+                isProgramExecuting = false;
+            }
         }
 
         /// <summary>
@@ -956,8 +964,7 @@ namespace SmartFrame
                 using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                 {
                     // If setting Name throws, for example because the new name already exists, the
-                    // exception is swallowed, the transaction still commits and the name stays
-                    // unchanged.
+                    // error is shown, the transaction still commits and the name stays unchanged.
                     try
                     {
 
@@ -972,7 +979,9 @@ namespace SmartFrame
                         label_name.Text = "当前图框参照块名称：" + bltrcd.Name;
                     }
                     catch (System.Exception e)
-                    { }
+                    {
+                        MessageBox.Show(this, e.Message, "CAD消息");
+                    }
                     acTrans.Commit();
                 }
             }
@@ -1013,6 +1022,8 @@ namespace SmartFrame
                     BlockTableRecord acBlkTbl = acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
 
                     BlockTableRecordEnumerator blockTableRecordsEnumerator = acBlkTbl.GetEnumerator();
+                    // Each frame definition is renamed once, however many references point to it.
+                    List<ObjectId> renamed = new List<ObjectId>();
                     while (blockTableRecordsEnumerator.MoveNext())
                     {
                         DBObject obj = acTrans.GetObject(blockTableRecordsEnumerator.Current, OpenMode.ForRead);
@@ -1022,8 +1033,9 @@ namespace SmartFrame
                             BlockReference blockReference = obj as BlockReference;
                             BlockTableRecord bltrcd = acTrans.GetObject(blockReference.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
                             //判断本块是不是图框
-                            if (bltrcd.Comments.Split(';')[0] == "TZK-franking")
+                            if (bltrcd.Comments.Split(';')[0] == "TZK-franking" && !renamed.Contains(bltrcd.ObjectId))
                             {
+                                renamed.Add(bltrcd.ObjectId);
                                 //如果是图框，则添加前后缀
                                 bltrcd.UpgradeOpen();
 
@@ -1032,7 +1044,10 @@ namespace SmartFrame
                                     //添加前后缀
                                     bltrcd.Name = this.textBox_Prefix.Text + bltrcd.Name + this.textBox_Suffix.Text;
                                 }
-                                catch (System.Exception ex) { }
+                                catch (System.Exception ex)
+                                {
+                                    MessageBox.Show(this, bltrcd.Name + "：" + ex.Message, "CAD消息");
+                                }
                                 bltrcd.DowngradeOpen();
                                 // The label follows the rename only when this definition is the
                                 // one that was picked.

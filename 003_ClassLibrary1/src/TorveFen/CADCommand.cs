@@ -454,9 +454,9 @@ namespace TorveFen
               BlockReference blockReference = entity1 as BlockReference;
               // Skips references already recognised as print frames, and block names already
               // blacklisted. Only rotations that land on a multiple of 90 degrees pass, within
-              // 0.01 degrees above it. For example, 1.5708 rad gives 90.0004°, and 90.0004 % 90 =
-              // 0.0004, so it passes. 45° gives 45, which is skipped.
-              if (!acSubFunction.isPrintFrame(blockReference, acFrameList) && blockReference.Rotation * 180.0 / Math.PI % 90.0 <= 0.01 && !blockBlacklist.Contains(blockReference.Name))
+              // 0.01 degrees on either side of it. For example, 1.5708 rad gives 90.0004°, which is
+              // 0.0004 from 90, so it passes; 89.9996° passes too. 45° is skipped.
+              if (!acSubFunction.isPrintFrame(blockReference, acFrameList) && Math.Abs(Math.IEEERemainder(blockReference.Rotation * 180.0 / Math.PI, 90.0)) <= 0.01 && !blockBlacklist.Contains(blockReference.Name))
               {
                 ++num1;
                 editor.WriteMessage("\n发现第{0}个非打印框图块\n", new object[1]
@@ -575,7 +575,7 @@ namespace TorveFen
           if (acEnt is Polyline)
           {
             string path2 = "对象类型是:" + ((object) acEnt).ToString();
-            contents = new string[typeof (Entity).GetProperties().Length + 1];
+            contents = new string[typeof (Polyline).GetProperties().Length + 1];
             contents[index++] = path2;
             Polyline polyline = acEnt as Polyline;
             foreach (PropertyInfo property in typeof (Polyline).GetProperties())
@@ -587,6 +587,7 @@ namespace TorveFen
                   (object) property.Name,
                   property.GetValue((object) polyline)
                 });
+                contents[index++] = string.Format("{0} : {1}", (object) property.Name, property.GetValue((object) polyline));
               }
               catch (System.Exception)
               {
@@ -594,6 +595,7 @@ namespace TorveFen
                 {
                   (object) property.Name
                 });
+                contents[index++] = "xx" + property.Name + ": 属性读取错误";
               }
             }
             System.IO.File.WriteAllLines(path1, contents, System.Text.Encoding.UTF8);
