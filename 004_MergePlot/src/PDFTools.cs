@@ -18,11 +18,12 @@ namespace MergePlot
             Document document = new Document();
            
             PdfCopy writer = null;
+            FileStream stream = null;
             bool flag = false;
             try
             {
                 //合并打印pdf文件
-                writer = new PdfCopy(document, new FileStream(fullFileName, FileMode.Create));
+                writer = new PdfCopy(document, stream = new FileStream(fullFileName, FileMode.Create));
                 flag = true;
             }
             catch (IOException ioe)
@@ -44,22 +45,34 @@ namespace MergePlot
             if (flag)
             {
                 document.Open();
-                foreach (String pdfFile in pdfFiles)
+                PdfReader reader = null;
+                try
                 {
-                    PdfReader reader = new PdfReader(pdfFile);
-                    //一共有多少页
-                    int n = reader.NumberOfPages;
-
-                    // PdfReader pages are 1-based, so a 3-page file imports pages 1, 2 and 3.
-                    for (int j = 1; j <= n; j++)
+                    foreach (String pdfFile in pdfFiles)
                     {
-                        PdfImportedPage page = writer.GetImportedPage(reader, j);
-                        writer.AddPage(page);
+                        reader = new PdfReader(pdfFile);
+                        //一共有多少页
+                        int n = reader.NumberOfPages;
+
+                        // PdfReader pages are 1-based, so a 3-page file imports pages 1, 2 and 3.
+                        for (int j = 1; j <= n; j++)
+                        {
+                            PdfImportedPage page = writer.GetImportedPage(reader, j);
+                            writer.AddPage(page);
+                        }
+                        reader.Close();
                     }
-                    reader.Close();
+                    // Closing the document flushes and finishes the output file.
+                    document.Close();
                 }
-                // Closing the document flushes and finishes the output file.
-                document.Close();
+                catch (Exception e)
+                {
+                    // A missing or damaged sheet file stops the merge; the files are released.
+                    reader?.Close();
+                    stream.Close();
+                    MessageBox.Show(form, e.Message, "警告消息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return false;
+                }
             }
             else
             {
@@ -78,8 +91,7 @@ namespace MergePlot
             }
             catch
             {
-                // Errors are swallowed and true is returned, matching the success path.
-                return true;
+                return false;
             }
             return true;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using ClassLibrary1;
 using iTextSharp.text.pdf;
+using MergePlot;
 using TorveFen;
 using TorveFen.PlotTools;
 using Xunit;
@@ -156,6 +158,33 @@ public class PrintTests
             AssertSize(A3W, A3H, pages[2]);
         });
         Assert.DoesNotContain(Directory.GetDirectories(Path.GetTempPath()), d => !temps.Contains(d) && d != dir);
+    }
+
+    [Fact]
+    public void MergeOfAMissingSheetFileWarnsAndLeavesTheOutputFree()
+    {
+        Directory.CreateDirectory(dir);
+        string merged = Path.Combine(dir, "合并.pdf");
+        try
+        {
+            using (var owner = new Form())
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x != owner).ToList())
+                    {
+                        f.Close();
+                        messages++;
+                    }
+                };
+                timer.Start();
+                Assert.False(PDFTools.MergePDFFile(owner, merged, new List<string> { Path.Combine(dir, "缺少.pdf") }));
+            }
+            Assert.Equal(1, messages);
+            using (new FileStream(merged, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+        finally { Directory.Delete(dir, true); }
     }
 
     [Fact]
