@@ -52,10 +52,12 @@ namespace FormsTest2
             try
             {
                 // 打开指定路径的子项
-                using (RegistryKey registryAcad = Registry.LocalMachine.OpenSubKey("SOFTWARE", true).OpenSubKey("Autodesk", true).OpenSubKey("AutoCAD", true))
+                using (RegistryKey registrySoftware = Registry.LocalMachine.OpenSubKey("SOFTWARE", true))
+                using (RegistryKey registryAutodesk = registrySoftware.OpenSubKey("Autodesk", true))
+                using (RegistryKey registryAcad = registryAutodesk.OpenSubKey("AutoCAD", true))
                 {
                     // Only the last OpenSubKey can give null here. If SOFTWARE or Autodesk is
-                    // missing, or write access to HKLM is denied, the chain throws and the outer
+                    // missing, or write access to HKLM is denied, the opening throws and the outer
                     // catch takes over.
                     if (registryAcad == null)
                     {
@@ -66,8 +68,8 @@ namespace FormsTest2
                     string[] subKeyAcad = registryAcad.GetSubKeyNames();
                     foreach (string s in subKeyAcad)
                     {
-                        // A failure in one release is swallowed so the remaining releases are
-                        // still tried; nothing is logged for it.
+                        // A failure in one release is logged, and the remaining releases are still
+                        // tried.
                         try
                         {
                             // Several releases share one plug-in build, e.g. R24.0 to R24.3 all
@@ -149,18 +151,23 @@ namespace FormsTest2
                                     // registered, so a release with several such subkeys gets one
                                     // entry in each.
                                     List<string> RegisVer = registryVersion.GetSubKeyNames().Where(p => p.ToUpperInvariant().Contains("ACAD")).ToList();
+                                    int registered = 0;
                                     foreach (string regstrVer in RegisVer)
                                     {
                                         listBox1.Items.Add("……");
                                         // A missing product subkey makes this chain throw. The
                                         // catch then reports the whole release as failed, and
                                         // entries already written for earlier subkeys stay.
-                                        RegistryKey registryApplications = registryVersion.OpenSubKey(regstrVer, true).OpenSubKey("Applications", true);
+                                        RegistryKey registryProduct = registryVersion.OpenSubKey(regstrVer, true);
+                                        RegistryKey registryApplications = registryProduct.OpenSubKey("Applications", true);
+                                        registryProduct.Close();
                                         if (registryApplications == null) continue;
                                         // The old entry is deleted and recreated so no values from
                                         // a previous registration survive next to the new ones.
-                                        if (registryApplications.OpenSubKey(torrero, true) != null)
+                                        RegistryKey registryOld = registryApplications.OpenSubKey(torrero, true);
+                                        if (registryOld != null)
                                         {
+                                            registryOld.Close();
                                             registryApplications.DeleteSubKeyTree(torrero);
                                         }
                                         RegistryKey registryProgID = registryApplications.CreateSubKey(torrero);
@@ -170,8 +177,13 @@ namespace FormsTest2
                                         registryProgID.SetValue("LOADCTRLS", 2);
                                         registryProgID.SetValue("LOADER", currentPath + "\\" + torrero + ".dll");
                                         registryProgID.SetValue("MANAGED", 1);
+                                        registryProgID.Close();
+                                        registryApplications.Close();
+                                        registered++;
                                     }
-                                    listBox1.Items.Add("在" + version + "中注册成功。");
+                                    // A release none of whose products could take the entry is
+                                    // reported as failed.
+                                    listBox1.Items.Add("在" + version + (registered > 0 ? "中注册成功。" : "中注册失败。"));
                                     listBox1.Items.Add("");
                                 }
                                 catch (Exception)
@@ -181,7 +193,11 @@ namespace FormsTest2
                                 }
                             }
                         }
-                        catch(Exception) { }
+                        catch(Exception)
+                        {
+                            listBox1.Items.Add("在" + version + "中注册失败。");
+                            listBox1.Items.Add("");
+                        }
                     }
                 }
             }
@@ -271,7 +287,7 @@ namespace FormsTest2
 
                     DateTime d2 = System.DateTime.Now;
                     listBox1.Items.Add("DateTime.Now=" + System.DateTime.Now);
-                    listBox1.Items.Add("DateTime.Now=" + (d1 - d2).ToString());
+                    listBox1.Items.Add("耗时=" + (d2 - d1).ToString());
 
                     string ss = System.DateTime.Now.ToString("yyyyMMddHH");
                     listBox1.Items.Add("Date=" + ss);
