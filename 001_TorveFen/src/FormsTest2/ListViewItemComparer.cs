@@ -61,15 +61,16 @@ namespace FormsTest2
             }
             else
             {
-                // With isS true, y is compared to x, so text columns run Z to A.
+                // With isS true, x is compared to y, so text columns run A to Z, as numbers run
+                // upwards above.
                 if (isS)
                 {
                     // Text comparison is culture-sensitive and case-sensitive.
-                    return String.Compare(((ListViewItem)y).SubItems[col].Text, ((ListViewItem)x).SubItems[col].Text);
+                    return String.Compare(((ListViewItem)x).SubItems[col].Text, ((ListViewItem)y).SubItems[col].Text);
                 }
                 else
                 {
-                    return String.Compare(((ListViewItem)x).SubItems[col].Text, ((ListViewItem)y).SubItems[col].Text);
+                    return String.Compare(((ListViewItem)y).SubItems[col].Text, ((ListViewItem)x).SubItems[col].Text);
                 }
 
             }
