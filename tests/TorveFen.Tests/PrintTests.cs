@@ -52,6 +52,22 @@ public class PrintTests
             new SelectionFilter(new[] { new TypedValue((int)DxfCode.Start, "INSERT") }));
     }
 
+    // A running timer that closes and counts every window but the given form, such as message boxes
+    Timer CloseOthers(Form form)
+    {
+        var timer = new Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x != form).ToList())
+            {
+                f.Close();
+                messages++;
+            }
+        };
+        timer.Start();
+        return timer;
+    }
+
     // Opens the print dialog on that drawing with title areas set in Frame.db; a timer closes the message boxes it shows
     void RunForm(bool isMerge, Action<acPlotInfoForm, ListView> act)
     {
@@ -70,17 +86,8 @@ public class PrintTests
             fr.SaveFrames();
             var selection = MakeDrawing();
             using (var form = new acPlotInfoForm(isMerge, "批量打印", selection))
-            using (var timer = new Timer { Interval = 200 })
+            using (CloseOthers(form))
             {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x != form).ToList())
-                    {
-                        f.Close();
-                        messages++;
-                    }
-                };
-                timer.Start();
                 form.Show();
                 System.Windows.Forms.Application.DoEvents();
                 Assert.Equal("批量打印", form.Text);
@@ -168,17 +175,8 @@ public class PrintTests
         try
         {
             using (var owner = new Form())
-            using (var timer = new Timer { Interval = 200 })
+            using (CloseOthers(owner))
             {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x != owner).ToList())
-                    {
-                        f.Close();
-                        messages++;
-                    }
-                };
-                timer.Start();
                 Assert.False(PDFTools.MergePDFFile(owner, merged, new List<string> { Path.Combine(dir, "缺少.pdf") }));
             }
             Assert.Equal(1, messages);
