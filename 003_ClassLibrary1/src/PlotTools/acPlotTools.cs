@@ -803,10 +803,10 @@ namespace TorveFen.PlotTools
                             }
 
                             // Block names already known not to be frames are skipped. Only
-                            // rotations that are near multiples of 90° pass, so the frame's
-                            // extents stay axis-aligned after the transform.
+                            // rotations within 0.0001 rad of a multiple of 90° pass, so the
+                            // frame's extents stay axis-aligned after the transform.
                             if (!blkNameList.Contains(blkName) &&
-                                acBlkRef.Rotation % (Math.PI / 2) < 0.0001)
+                                Math.Abs(Math.IEEERemainder(acBlkRef.Rotation, Math.PI / 2)) < 0.0001)
                             {
                                 try
                                 {

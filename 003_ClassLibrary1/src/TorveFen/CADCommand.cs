@@ -408,8 +408,8 @@ namespace TorveFen
       ObjectId currentSpaceId = database.CurrentSpaceId;
       Editor editor = mdiActiveDocument.Editor;
       Extents3d acGetCurrentSpaceExt = acSubFunction.acGetCurrentSpaceExt(mdiActiveDocument);
-      // The space extents come in world coordinates. They are moved into the current UCS because
-      // SelectCrossingWindow takes UCS points.
+      // The space extents come in world coordinates. They are moved into the current UCS, where
+      // the diagonal below marks them.
       acGetCurrentSpaceExt.TransformBy(userCoordinateSystem.Inverse());
       Point3d minPoint = acGetCurrentSpaceExt.MinPoint;
       Point3d maxPoint = acGetCurrentSpaceExt.MaxPoint;
@@ -439,7 +439,7 @@ namespace TorveFen
         ((DBObject) blockTableRecord1).DowngradeOpen();
         // Only block references (INSERT) are selected, because frames are looked for inside block
         // definitions.
-        PromptSelectionResult selection = editor.SelectCrossingWindow(minPoint, maxPoint, filter);
+        PromptSelectionResult selection = editor.SelectAll(filter);
         if (selection.Status == PromptStatus.OK)
         {
           SelectionSet selectionSet = selection.Value;

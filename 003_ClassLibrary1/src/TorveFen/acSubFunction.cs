@@ -78,7 +78,7 @@ namespace TorveFen
             Extents3d world = ext;
             world.TransformBy(br.BlockTransform);
             SelectionFilter filter = new SelectionFilter(new[] { new TypedValue((int)DxfCode.Start, "INSERT") });
-            PromptSelectionResult psr = ed.SelectCrossingWindow(world.MinPoint, world.MaxPoint, filter);
+            PromptSelectionResult psr = ed.SelectAll(filter);
             if (psr.Status != PromptStatus.OK) return false;
             foreach (ObjectId id in psr.Value.GetObjectIds())
             {
@@ -217,7 +217,7 @@ namespace TorveFen
 
             List<Tuple<Point3d, string>> texts = new List<Tuple<Point3d, string>>();
             SelectionFilter filter = new SelectionFilter(new[] { new TypedValue((int)DxfCode.Start, "TEXT,MTEXT") });
-            PromptSelectionResult psr = ed.SelectCrossingWindow(area.MinPoint, area.MaxPoint, filter);
+            PromptSelectionResult psr = ed.SelectAll(filter);
             if (psr.Status == PromptStatus.OK)
             {
                 foreach (ObjectId id in psr.Value.GetObjectIds())
