@@ -45,13 +45,13 @@ namespace TorveFen
         // The application name must be in the RegApp table before XData tagged with it can be
         // attached to an entity. The table is opened for write so the name can be added when it is
         // missing.
-        RegAppTable regAppTableId = (RegAppTable) database.RegAppTableId.GetObject(OpenMode.ForWrite);
-        if (!((SymbolTable) regAppTableId).Has("torrero-app"))
+        RegAppTable regAppTable = (RegAppTable) database.RegAppTableId.GetObject(OpenMode.ForWrite);
+        if (!regAppTable.Has("torrero-app"))
         {
           RegAppTableRecord appTableRecord = new RegAppTableRecord();
-          ((SymbolTableRecord) appTableRecord).Name = "torrero-app";
-          ((SymbolTable) regAppTableId).Add((SymbolTableRecord) appTableRecord);
-          database.TransactionManager.AddNewlyCreatedDBObject((DBObject) appTableRecord, true);
+          appTableRecord.Name = "torrero-app";
+          regAppTable.Add(appTableRecord);
+          database.TransactionManager.AddNewlyCreatedDBObject(appTableRecord, true);
           editor.WriteMessage("\nappName注册成功++");
         }
         else
@@ -77,9 +77,9 @@ namespace TorveFen
               DateTime now = DateTime.Now;
               // XData must begin with a 1001 group naming a registered application. The 1000
               // string groups follow it.
-              buf.Add(new TypedValue(1001, (object) "torrero-app"));
-              buf.Add(new TypedValue(1000, (object) ("torrero-app;a1+0.125;shujuhang;2+" + now.ToString())));
-              buf.Add(new TypedValue(1000, (object) ("torrero-app;a1+0.125;shujuhang;3+" + now.ToString())));
+              buf.Add(new TypedValue((int) DxfCode.ExtendedDataRegAppName, "torrero-app"));
+              buf.Add(new TypedValue((int) DxfCode.ExtendedDataAsciiString, "torrero-app;a1+0.125;shujuhang;2+" + now.ToString()));
+              buf.Add(new TypedValue((int) DxfCode.ExtendedDataAsciiString, "torrero-app;a1+0.125;shujuhang;3+" + now.ToString()));
               // The text was opened for read, so it is upgraded before XData and TextString are
               // written, and downgraded again before they are read back.
               dbText.UpgradeOpen();
@@ -119,7 +119,7 @@ namespace TorveFen
       // format.
       AcadApp.DocumentManager.MdiActiveDocument.Database.DxfOut("C:\\temp\\1\\frame_1.torrero", 1, DwgVersion.AC1024);
       string[] strArray1 = System.IO.File.ReadAllLines("C:\\temp\\1\\frame_1.torrero");
-      List<string> list1 = ((IEnumerable<string>) strArray1).ToList<string>();
+      List<string> list1 = strArray1.ToList();
       // A marker line goes in front of the DXF text for the .torrero copy.
       list1.Insert(0, "torrero_fff");
       string[] contents1 = list1.ToArray();
@@ -127,7 +127,7 @@ namespace TorveFen
       string[] strArray2 = System.IO.File.ReadAllLines("C:\\temp\\1\\frame-1.torrero");
       // The marker is removed from the array held in memory, not from strArray2, so frame-2.dxf
       // gets the DXF lines as they were first read.
-      List<string> list2 = ((IEnumerable<string>) contents1).ToList<string>();
+      List<string> list2 = contents1.ToList();
       list2.RemoveAt(0);
       string[] contents2 = list2.ToArray();
       System.IO.File.WriteAllLines("C:\\temp\\1\\frame-2.dxf", contents2);
@@ -145,7 +145,7 @@ namespace TorveFen
       // form from opening.
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new VersionExpired_Form();
+      this.form = new VersionExpired_Form();
       AcadApp.ShowModalDialog(this.form);
     }
 
@@ -156,57 +156,53 @@ namespace TorveFen
       StringCollection docLayName = acSubFunction.GetDocLayName();
       Document mdiActiveDocument = AcadApp.DocumentManager.MdiActiveDocument;
       Editor editor = mdiActiveDocument.Editor;
-      string str1 = AcadApp.Version.ToString();
-      string str2 = AcadApp.Publisher.ToString();
-      string str3 = IntPtr.Size == 8 ? "x64" : "x86";
+      string cadVersion = AcadApp.Version.ToString();
+      string publisher = AcadApp.Publisher.ToString();
+      string platform = IntPtr.Size == 8 ? "x64" : "x86";
       Screen[] allScreens = Screen.AllScreens;
-      string str4 = Environment.OSVersion.ToString();
-      editor.WriteMessage("\n 获取CAD版本号: " + str1);
-      editor.WriteMessage("\n 获取CAD发行商: " + str2);
-      editor.WriteMessage("\n 获取系统是64位还是32位: " + str3);
+      string osVersion = Environment.OSVersion.ToString();
+      editor.WriteMessage("\n 获取CAD版本号: " + cadVersion);
+      editor.WriteMessage("\n 获取CAD发行商: " + publisher);
+      editor.WriteMessage("\n 获取系统是64位还是32位: " + platform);
       editor.WriteMessage("\n 获取系统上所有显示器的数组: " + allScreens.ToString());
-      editor.WriteMessage("\n 获取系统标识符和版本号: " + str4);
+      editor.WriteMessage("\n 获取系统标识符和版本号: " + osVersion);
       editor.WriteMessage("\n =====================");
-      string printerConfigPath = this.GetPrinterConfigPath((object) AcadApp.Preferences);
+      string printerConfigPath = this.GetPrinterConfigPath(AcadApp.Preferences);
       editor.WriteMessage("\n PrinterConfigDir=" + printerConfigPath);
       editor.WriteMessage("\n =====================");
       for (int index = 0; index < docLayName.Count; ++index)
-        editor.WriteMessage("\nstrc 的第{0}个元素是{1}", new object[2]
-        {
-          (object) index,
-          (object) docLayName[index]
-        });
+        editor.WriteMessage("\nstrc 的第{0}个元素是{1}", index, docLayName[index]);
       using (Transaction transaction = mdiActiveDocument.Database.TransactionManager.StartTransaction())
       {
-        LayoutManager current = LayoutManager.Current;
-        Layout layout = transaction.GetObject(current.GetLayoutId(current.CurrentLayout), OpenMode.ForRead) as Layout;
+        LayoutManager layoutManager = LayoutManager.Current;
+        Layout layout = transaction.GetObject(layoutManager.GetLayoutId(layoutManager.CurrentLayout), OpenMode.ForRead) as Layout;
         PlotInfo plotInfo = new PlotInfo();
-        plotInfo.Layout = ((DBObject) layout).ObjectId;
-        PlotSettings plotSettings = new PlotSettings(((PlotSettings) layout).ModelType);
-        ((RXObject) plotSettings).CopyFrom((RXObject) layout);
-        PlotSettingsValidator current1 = PlotSettingsValidator.Current;
-        current1.SetPlotType(plotSettings, PlotType.Extents);
-        current1.SetUseStandardScale(plotSettings, true);
-        current1.SetStdScaleType(plotSettings, StdScaleType.ScaleToFit);
-        current1.SetPlotCentered(plotSettings, true);
+        plotInfo.Layout = layout.ObjectId;
+        PlotSettings plotSettings = new PlotSettings(layout.ModelType);
+        plotSettings.CopyFrom(layout);
+        PlotSettingsValidator validator = PlotSettingsValidator.Current;
+        validator.SetPlotType(plotSettings, PlotType.Extents);
+        validator.SetUseStandardScale(plotSettings, true);
+        validator.SetStdScaleType(plotSettings, StdScaleType.ScaleToFit);
+        validator.SetPlotCentered(plotSettings, true);
         // The device and media must be set before the settings are used as overrides and validated
         // against the PC3.
-        current1.SetPlotConfigurationName(plotSettings, "TORRERO-PDF.pc3", "ANSI_A_(8.50_x_11.00_Inches)");
+        validator.SetPlotConfigurationName(plotSettings, "TORRERO-PDF.pc3", "ANSI_A_(8.50_x_11.00_Inches)");
         plotInfo.OverrideSettings = plotSettings;
         new PlotInfoValidator()
         {
           MediaMatchingPolicy = MatchingPolicy.MatchEnabled
         }.Validate(plotInfo);
-        StringCollection plotDeviceList = current1.GetPlotDeviceList();
+        StringCollection plotDeviceList = validator.GetPlotDeviceList();
         editor.WriteMessage("\n========================");
         editor.WriteMessage("\nDevlist.Count is :" + plotDeviceList.Count.ToString());
         editor.WriteMessage("\n========================");
-        StringCollection canonicalMediaNameList = current1.GetCanonicalMediaNameList(plotSettings);
+        StringCollection canonicalMediaNameList = validator.GetCanonicalMediaNameList(plotSettings);
         editor.WriteMessage("\nTORRERO-PDF.pc3 可用的 Medialist.Count is :" + canonicalMediaNameList.Count.ToString());
-        for (short index = 0; (int) index <= canonicalMediaNameList.Count - 1; ++index)
+        for (int index = 0; index < canonicalMediaNameList.Count; ++index)
         {
-          current1.GetLocaleMediaName(plotSettings, (int) index);
-          current1.GetLocaleMediaName(plotSettings, canonicalMediaNameList[(int) index]);
+          validator.GetLocaleMediaName(plotSettings, index);
+          validator.GetLocaleMediaName(plotSettings, canonicalMediaNameList[index]);
         }
         editor.WriteMessage("\n========================");
       }
@@ -224,7 +220,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new SetTitleAreaForm();
+      this.form = new SetTitleAreaForm();
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModelessDialog(this.form);
       WebService.Upload_Log("torrero_SetTitleArea");
@@ -250,7 +246,7 @@ namespace TorveFen
         return;
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new acPlotInfoForm(false, "自选打印", this.acSSPrompt);
+      this.form = new acPlotInfoForm(false, "自选打印", this.acSSPrompt);
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log(nameof (torrero_SelectPrint_form));
@@ -280,7 +276,7 @@ namespace TorveFen
       // visible.
       if (this.form != null && this.form.Visible)
         return false;
-      this.form = (Form) new VersionExpired_Form();
+      this.form = new VersionExpired_Form();
       AcadApp.ShowModalDialog(this.form);
       return false;
     }
@@ -303,7 +299,7 @@ namespace TorveFen
       if (!this.TORREROIsLogin() || this.form != null && this.form.Visible && FormData.isLogin)
         return;
       this.acSSPrompt = acPlotTools.GetAllBlocks();
-      this.form = (Form) new acPlotInfoForm(true, "批量打印", this.acSSPrompt);
+      this.form = new acPlotInfoForm(true, "批量打印", this.acSSPrompt);
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log(nameof (torrero_PrintAll_form));
@@ -314,7 +310,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new acCharuForm();
+      this.form = new acCharuForm();
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log("torrero_InsertPrintBox");
     }
@@ -333,7 +329,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new ProgressBar_Form();
+      this.form = new ProgressBar_Form();
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log(nameof (torrero_AutoInsertPrintBox_form));
     }
@@ -343,7 +339,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new ImportCustomFrame_Form();
+      this.form = new ImportCustomFrame_Form();
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log("torrero_ImportCustomFrame");
@@ -354,7 +350,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new ExportCustomFrame_Form();
+      this.form = new ExportCustomFrame_Form();
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModalDialog(this.form);
       WebService.Upload_Log("torrero_ExportCustomFrame");
@@ -365,7 +361,7 @@ namespace TorveFen
     {
       if (this.form != null && this.form.Visible)
         return;
-      this.form = (Form) new Form_CreateFrame();
+      this.form = new Form_CreateFrame();
       this.form.ShowInTaskbar = true;
       AcadApp.ShowModelessDialog(this.form);
       WebService.Upload_Log("torrero_CreateCustomFrame");
@@ -379,7 +375,7 @@ namespace TorveFen
       {
         if (this.form != null && this.form.Visible)
           return;
-        this.form = (Form) new Form_InsertFrame();
+        this.form = new Form_InsertFrame();
         this.form.ShowInTaskbar = true;
         AcadApp.ShowModalDialog(this.form);
       }
@@ -393,7 +389,7 @@ namespace TorveFen
       {
         if (this.form != null && this.form.Visible)
           return;
-        this.form = (Form) new Form_EditFrame();
+        this.form = new Form_EditFrame();
         this.form.ShowInTaskbar = true;
         AcadApp.ShowModalDialog(this.form);
       }
@@ -407,36 +403,36 @@ namespace TorveFen
       Database database = mdiActiveDocument.Database;
       ObjectId currentSpaceId = database.CurrentSpaceId;
       Editor editor = mdiActiveDocument.Editor;
-      Extents3d acGetCurrentSpaceExt = acSubFunction.acGetCurrentSpaceExt(mdiActiveDocument);
+      Extents3d spaceExtents = acSubFunction.acGetCurrentSpaceExt(mdiActiveDocument);
       // The space extents come in world coordinates. They are moved into the current UCS, where
       // the diagonal below marks them.
-      acGetCurrentSpaceExt.TransformBy(userCoordinateSystem.Inverse());
-      Point3d minPoint = acGetCurrentSpaceExt.MinPoint;
-      Point3d maxPoint = acGetCurrentSpaceExt.MaxPoint;
+      spaceExtents.TransformBy(userCoordinateSystem.Inverse());
+      Point3d minPoint = spaceExtents.MinPoint;
+      Point3d maxPoint = spaceExtents.MaxPoint;
       // Inserted frames go on this layer, which is kept plottable and set to colour 7.
-      ObjectId objectId = LayerTools.AddLayer(database, "torrero-print", false);
-      LayerTools.SetLayerUnplottable(objectId, false);
-      LayerTools.SetLayerColor(objectId, (short) 7);
+      ObjectId layerId = LayerTools.AddLayer(database, "torrero-print", false);
+      LayerTools.SetLayerUnplottable(layerId, false);
+      LayerTools.SetLayerColor(layerId, 7);
       List<Frame> acFrameList = acSubFunction.acGetFrameList();
       bool noFrameFound = true;
       List<string> blockBlacklist = new List<string>();
       using (Transaction transaction = database.TransactionManager.StartTransaction())
       {
-        BlockTableRecord blockTableRecord1 = transaction.GetObject(database.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
-        int num1 = 0;
-        int num2 = 0;
+        BlockTableRecord currentSpace = transaction.GetObject(database.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
+        int blockCount = 0;
+        int frameCount = 0;
         TypedValue[] typedValueArray1 = new TypedValue[1]
         {
-          new TypedValue(0, (object) "INSERT")
+          new TypedValue((int) DxfCode.Start, "INSERT")
         };
         SelectionFilter filter = new SelectionFilter(typedValueArray1);
-        ((DBObject) blockTableRecord1).UpgradeOpen();
+        currentSpace.UpgradeOpen();
         // A red diagonal across the searched extents marks the area that was scanned.
         Line entity = new Line(minPoint, maxPoint);
-        ((Entity) entity).ColorIndex = 1;
-        blockTableRecord1.AppendEntity((Entity) entity);
-        transaction.AddNewlyCreatedDBObject((DBObject) entity, true);
-        ((DBObject) blockTableRecord1).DowngradeOpen();
+        entity.ColorIndex = 1;
+        currentSpace.AppendEntity(entity);
+        transaction.AddNewlyCreatedDBObject(entity, true);
+        currentSpace.DowngradeOpen();
         // Only block references (INSERT) are selected, because frames are looked for inside block
         // definitions.
         PromptSelectionResult selection = editor.SelectAll(filter);
@@ -444,10 +440,10 @@ namespace TorveFen
         {
           SelectionSet selectionSet = selection.Value;
           AcadApp.ShowAlertDialog("共含有" + selectionSet.Count.ToString() + "个图块要搜索");
-          int num4 = 0;
+          int searchedCount = 0;
           foreach (SelectedObject selectedObject in selectionSet)
           {
-            ++num4;
+            ++searchedCount;
             Entity entity1 = selectedObject.ObjectId.GetObject(OpenMode.ForRead) as Entity;
             if (entity1 != null)
             {
@@ -458,25 +454,22 @@ namespace TorveFen
               // 0.0004 from 90, so it passes; 89.9996° passes too. 45° is skipped.
               if (!acSubFunction.isPrintFrame(blockReference, acFrameList) && Math.Abs(Math.IEEERemainder(blockReference.Rotation * 180.0 / Math.PI, 90.0)) <= 0.01 && !blockBlacklist.Contains(blockReference.Name))
               {
-                ++num1;
-                editor.WriteMessage("\n发现第{0}个非打印框图块\n", new object[1]
+                ++blockCount;
+                editor.WriteMessage("\n发现第{0}个非打印框图块\n", blockCount);
+                BlockTableRecord blockDefinition = transaction.GetObject(blockReference.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
+                foreach (ObjectId entityId in blockDefinition)
                 {
-                  (object) num1
-                });
-                BlockTableRecord blockTableRecord2 = transaction.GetObject(blockReference.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
-                foreach (ObjectId objectId1 in blockTableRecord2)
-                {
-                  Entity entity2 = transaction.GetObject(objectId1, OpenMode.ForRead) as Entity;
+                  Entity entity2 = transaction.GetObject(entityId, OpenMode.ForRead) as Entity;
                   if (entity2 is Polyline)
                   {
                     Polyline pl = entity2 as Polyline;
-                    Extents3d geometricExtents = ((Entity) pl).GeometricExtents;
+                    Extents3d geometricExtents = pl.GeometricExtents;
                     if (!acSubFunction.acHasFrameBlock(geometricExtents, blockReference, editor))
                     {
                       acFramePLinfo acFramePLinfo = acSubFunction.acGetFramePLinfo(pl, acFrameList, 0.1);
                       if (acFramePLinfo.isFrame)
                       {
-                        ++num2;
+                        ++frameCount;
                         // The insertion point is worked out from the polyline's extents in block
                         // coordinates, before those extents are moved to world space below.
                         Point3d position = acSubFunction.acGetposition(blockReference, geometricExtents, acFramePLinfo.Rotation);
@@ -490,26 +483,23 @@ namespace TorveFen
                           rotation -= Math.PI / 2.0;
                         // From here on the extents are in world coordinates, so the marker line
                         // drawn below sits over the block as it appears in the drawing.
-                        geometricExtents.TransformBy(((Entity) blockReference).CompoundObjectTransform);
+                        geometricExtents.TransformBy(blockReference.CompoundObjectTransform);
                         string acGetFrameName = acSubFunction.acGetFrameName(database, x, acFrameList[acFramePLinfo.Index]);
-                        editor.WriteMessage("第{0}个打印框名称为：" + acGetFrameName, new object[1]
-                        {
-                          (object) num2
-                        });
+                        editor.WriteMessage("第{0}个打印框名称为：" + acGetFrameName, frameCount);
                         // The frame definition is scaled by the block's X scale multiplied by the
                         // scale of the matched template.
-                        acSubFunction.acMakeBlockTableRecord(database, acGetFrameName, acFrameList[acFramePLinfo.Index], x * acFramePLinfo.Scale, objectId);
+                        acSubFunction.acMakeBlockTableRecord(database, acGetFrameName, acFrameList[acFramePLinfo.Index], x * acFramePLinfo.Scale, layerId);
                         // Each template counts its own hits. These counts feed the summary printed
                         // after the transaction.
                         ++acFrameList[acFramePLinfo.Index].Count;
-                        acSubFunction.acInsertFrame(currentSpaceId, transaction, position, acGetFrameName, rotation, objectId);
+                        acSubFunction.acInsertFrame(currentSpaceId, transaction, position, acGetFrameName, rotation, layerId);
                         noFrameFound = false;
-                        ((DBObject) blockTableRecord1).UpgradeOpen();
+                        currentSpace.UpgradeOpen();
                         Line line = new Line(geometricExtents.MinPoint, geometricExtents.MaxPoint);
-                        ((Entity) line).ColorIndex = 1;
-                        blockTableRecord1.AppendEntity((Entity) line);
-                        transaction.AddNewlyCreatedDBObject((DBObject) line, true);
-                        ((DBObject) blockTableRecord1).DowngradeOpen();
+                        line.ColorIndex = 1;
+                        currentSpace.AppendEntity(line);
+                        transaction.AddNewlyCreatedDBObject(line, true);
+                        currentSpace.DowngradeOpen();
                       }
                     }
                   }
@@ -524,34 +514,27 @@ namespace TorveFen
               }
             }
           }
-          AcadApp.ShowAlertDialog("共含有" + selectionSet.Count.ToString() + "个图块要搜索\n实际搜索了" + num4.ToString() + "个。");
+          AcadApp.ShowAlertDialog("共含有" + selectionSet.Count.ToString() + "个图块要搜索\n实际搜索了" + searchedCount.ToString() + "个。");
         }
         editor.WriteMessage("\n程序运行结束");
-        editor.WriteMessage("\nacBlockRef_Blacklist(图块黑名单)共含有{0}个元素。", new object[1]
-        {
-          (object) blockBlacklist.Count
-        });
+        editor.WriteMessage("\nacBlockRef_Blacklist(图块黑名单)共含有{0}个元素。", blockBlacklist.Count);
         transaction.Commit();
         blockBlacklist.Clear();
       }
-      string empty3 = string.Empty;
-      int num5 = 0;
-      // Only templates with at least one hit are listed. num5 adds them up, for example 3 of one
+      string summary = string.Empty;
+      int total = 0;
+      // Only templates with at least one hit are listed. total adds them up, for example 3 of one
       // and 2 of another gives 5.
       for (int index = 0; index < acFrameList.Count; ++index)
       {
         if (acFrameList[index].Count > 0)
         {
-          editor.WriteMessage("\n搜索到{0}图纸{1}个。", new object[2]
-          {
-            (object) acFrameList[index].Name,
-            (object) acFrameList[index].Count
-          });
-          num5 += acFrameList[index].Count;
-          empty3 = empty3 + acFrameList[index].Name + "：" + acFrameList[index].Count.ToString() + "个\n";
+          editor.WriteMessage("\n搜索到{0}图纸{1}个。", acFrameList[index].Name, acFrameList[index].Count);
+          total += acFrameList[index].Count;
+          summary = summary + acFrameList[index].Name + "：" + acFrameList[index].Count.ToString() + "个\n";
         }
       }
-      AcadApp.ShowAlertDialog("共搜索到" + num5.ToString() + "个打印框，其中：\n" + empty3);
+      AcadApp.ShowAlertDialog("共搜索到" + total.ToString() + "个打印框，其中：\n" + summary);
     }
 
     [CommandMethod("GetEntityType")]
@@ -564,37 +547,30 @@ namespace TorveFen
       using (Transaction transaction = database.TransactionManager.StartTransaction())
       {
         // The transaction only reads, so it is disposed without a commit.
-        PromptEntityResult entity = editor.GetEntity("\nGetEntity(string)");
-        if (entity.Status == PromptStatus.OK)
+        PromptEntityResult result = editor.GetEntity("\nGetEntity(string)");
+        if (result.Status == PromptStatus.OK)
         {
-          Entity acEnt = transaction.GetObject(entity.ObjectId, OpenMode.ForRead) as Entity;
-          editor.WriteMessage("\nacEnt.ToString() is:" + ((object) acEnt).ToString());
+          Entity acEnt = transaction.GetObject(result.ObjectId, OpenMode.ForRead) as Entity;
+          editor.WriteMessage("\nacEnt.ToString() is:" + acEnt.ToString());
           string[] contents = new string[0];
           string path1 = "C:\\temp\\对象属性.txt";
           int index = 0;
           if (acEnt is Polyline)
           {
-            string path2 = "对象类型是:" + ((object) acEnt).ToString();
+            string header = "对象类型是:" + acEnt.ToString();
             contents = new string[typeof (Polyline).GetProperties().Length + 1];
-            contents[index++] = path2;
+            contents[index++] = header;
             Polyline polyline = acEnt as Polyline;
             foreach (PropertyInfo property in typeof (Polyline).GetProperties())
             {
               try
               {
-                editor.WriteMessage("\n{0}: {1}", new object[2]
-                {
-                  (object) property.Name,
-                  property.GetValue((object) polyline)
-                });
-                contents[index++] = string.Format("{0} : {1}", (object) property.Name, property.GetValue((object) polyline));
+                editor.WriteMessage("\n{0}: {1}", property.Name, property.GetValue(polyline));
+                contents[index++] = string.Format("{0} : {1}", property.Name, property.GetValue(polyline));
               }
               catch (System.Exception)
               {
-                editor.WriteMessage("\nxx：{0}: 属性读取错误", new object[1]
-                {
-                  (object) property.Name
-                });
+                editor.WriteMessage("\nxx：{0}: 属性读取错误", property.Name);
                 contents[index++] = "xx" + property.Name + ": 属性读取错误";
               }
             }
@@ -602,28 +578,21 @@ namespace TorveFen
           }
           else
           {
-            string path3 = "对象类型是:" + ((object) acEnt).ToString() + "以Entity的方式遍历属性结果如下：";
+            string header = "对象类型是:" + acEnt.ToString() + "以Entity的方式遍历属性结果如下：";
             // The array has one slot for the header plus one for each Entity property, so every
             // property can write exactly one line.
             contents = new string[typeof (Entity).GetProperties().Length + 1];
-            contents[index++] = path3;
+            contents[index++] = header;
             foreach (PropertyInfo property in typeof (Entity).GetProperties())
             {
               try
               {
-                editor.WriteMessage("\n{0}: {1}", new object[2]
-                {
-                  (object) property.Name,
-                  property.GetValue((object) acEnt)
-                });
-                contents[index++] = string.Format("{0} : {1}", (object) property.Name, property.GetValue((object) acEnt));
+                editor.WriteMessage("\n{0}: {1}", property.Name, property.GetValue(acEnt));
+                contents[index++] = string.Format("{0} : {1}", property.Name, property.GetValue(acEnt));
               }
               catch (System.Exception)
               {
-                editor.WriteMessage("\nxx：{0}: 属性读取错误", new object[1]
-                {
-                  (object) property.Name
-                });
+                editor.WriteMessage("\nxx：{0}: 属性读取错误", property.Name);
                 contents[index++] = "xx" + property.Name + ": 属性读取错误";
               }
             }
