@@ -51,8 +51,8 @@ namespace ClassLibrary1
         {
             List<Frame> fs = acSubFunction.acGetFrameList();
             acFramePLinfo PLinfo;
-            bool temp = false;
-            List<string> b = new List<string>();
+            bool covered = false;
+            List<string> notFrameNames = new List<string>();
             List<Extents3d> es = new List<Extents3d>();
             List<BlockReference> nodefs = new List<BlockReference>();
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
@@ -104,8 +104,8 @@ namespace ClassLibrary1
                                     // is applied to the frame below.
                                     if(insertblock.ScaleFactors.X == insertblock.ScaleFactors.Y)
                                     {
-                                        BlockTableRecord br = trans.GetObject(insertblock.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
-                                        string comment = br.Comments;
+                                        BlockTableRecord btr = trans.GetObject(insertblock.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
+                                        string comment = btr.Comments;
                                         string[] s = comment.Split(';');
                                         // Standard frames already placed carry a definition
                                         // comment of the form tag;frame name;scale. Their extents
@@ -149,13 +149,13 @@ namespace ClassLibrary1
                             if (nodefs[i] != null)
                             {
                                 BlockReference insertblock = nodefs[i];
-                                // b holds names already measured and found not to be frames, so
+                                // notFrameNames holds names already measured and found not to be frames, so
                                 // each such definition is examined once. Frame block names are
                                 // never added, so every reference to them is checked.
-                                if (!b.Contains(insertblock.Name))
+                                if (!notFrameNames.Contains(insertblock.Name))
                                 {
-                                    BlockTableRecord br = trans.GetObject(insertblock.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
-                                    Extents3d es2 = acSubFunction.GetExtents3dInBlockReference(br, trans);
+                                    BlockTableRecord btr = trans.GetObject(insertblock.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
+                                    Extents3d es2 = acSubFunction.GetExtents3dInBlockReference(btr, trans);
                                     
                                     System.Windows.Forms.Application.DoEvents();
                                     //判断是否为图框
@@ -163,7 +163,7 @@ namespace ClassLibrary1
 
                                     if (PLinfo.isFrame)
                                     {
-                                        Point3d temppoint = acSubFunction.acGetposition(insertblock, es2, PLinfo.Rotation);
+                                        Point3d position = acSubFunction.acGetposition(insertblock, es2, PLinfo.Rotation);
                                         double scale = insertblock.ScaleFactors.X;
                                         double rotation = insertblock.Rotation;
                                         // When the frame is detected turned within its definition,
@@ -177,19 +177,19 @@ namespace ClassLibrary1
                                         // reference, so they can be compared with the extents
                                         // collected in es.
                                         es2.TransformBy(insertblock.CompoundObjectTransform);
-                                        // temp ends true only when some recorded extents equal
+                                        // covered ends true only when some recorded extents equal
                                         // es2. Each non-matching entry resets it to false, so a
                                         // match left over from an earlier reference is not reused.
-                                        foreach (Extents3d tempes in es)
+                                        foreach (Extents3d recorded in es)
                                         {
-                                            if (acSubFunction.Extents3dEqual(tempes, es2))
+                                            if (acSubFunction.Extents3dEqual(recorded, es2))
                                             {
-                                                temp = true;
+                                                covered = true;
                                                 break;
                                             }
-                                            temp = false;
+                                            covered = false;
                                         }
-                                        if (!temp)
+                                        if (!covered)
                                         {
                                             // Recorded at once so that a second reference at the
                                             // same place does not get another frame.
@@ -199,12 +199,12 @@ namespace ClassLibrary1
                                             // detected from the geometry.
                                             acSubFunction.acMakeBlockTableRecord(db, NewBlockName, fs[PLinfo.Index], scale * PLinfo.Scale, id);
                                             fs[PLinfo.Index].Count++;
-                                            acSubFunction.acInsertFrame(spaceId, trans, temppoint, NewBlockName, rotation, id);
+                                            acSubFunction.acInsertFrame(spaceId, trans, position, NewBlockName, rotation, id);
                                         }
                                     }
                                     else
                                     {
-                                        b.Add(insertblock.Name);
+                                        notFrameNames.Add(insertblock.Name);
                                     }
                                 }
                             }
@@ -212,23 +212,23 @@ namespace ClassLibrary1
                     }
                     // Inserted frames and blocks are kept only if this commit is reached.
                     trans.Commit();
-                    b.Clear();//清空b
+                    notFrameNames.Clear();//清空notFrameNames
                 }
             }
-            string temp2 = "";
+            string summary = "";
             int n = 0;
             for(int i =0; i < fs.Count; i++)
             {
                 if(fs[i].Count > 0)
                 {
                     n += fs[i].Count;
-                    temp2 += fs[i].Name + "：" + fs[i].Count.ToString() + "个，";
+                    summary += fs[i].Name + "：" + fs[i].Count.ToString() + "个，";
                 }
             }
             progressBar1.Hide();
             // Drops the trailing full-width comma. For example, "A3：2个，A1：1个" with n = 3.
-            temp2 = temp2.Trim('，');
-            label1.Text = "共搜索到" + n.ToString()+ "张图纸，其中：\n" + temp2 + "。";
+            summary = summary.Trim('，');
+            label1.Text = "共搜索到" + n.ToString()+ "张图纸，其中：\n" + summary + "。";
         }
 
         private void button1_Click(object sender, EventArgs e)
