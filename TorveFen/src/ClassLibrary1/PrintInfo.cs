@@ -81,7 +81,7 @@ namespace ClassLibrary1
         }
 
         /// <summary>
-        /// Setting the 3D extents also sets Extent2d, so MeidaName follows the sheet.
+        /// Setting the 3D extents also sets Extent2d, so MediaName follows the sheet.
         /// </summary>
         public Extents3d Extent3d
         {
@@ -104,7 +104,7 @@ namespace ClassLibrary1
         /// height, so a square layout gets HORI. For example, width 297, height 420 and Name "A3"
         /// give "TORRERO_VERT_A3".
         /// </summary>
-        public string MeidaName
+        public string MediaName
         {
             get
             {

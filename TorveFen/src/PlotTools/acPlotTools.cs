@@ -26,12 +26,12 @@ namespace TorveFen.PlotTools
         /// <summary>
         /// Builds a window plot of the given extents on the layout, using a named plot settings
         /// object that is added to the drawing's dictionary and to the caller's transaction.
-        /// Returns false when no paper name contains acMeida or the device rejects that paper, so
+        /// Returns false when no paper name contains acMediaName or the device rejects that paper, so
         /// callers must stop before starting the engine.
         /// </summary>
         public static bool GetPlotInfo(out PlotInfo acPlInfo, Layout acLayout, Extents2d acExt2D,
             string acDevice,
-            string acMeida,
+            string acMediaName,
             string acPlStyle, Transaction acTrans)
         {
             acPlInfo = new PlotInfo();
@@ -77,7 +77,7 @@ namespace TorveFen.PlotTools
             acPlSetVdr.SetPlotConfigurationName(acPlSet, acDevice, "ANSI_A_(8.50_x_11.00_Inches)");
 
             // 搜索图纸列表，设置打印图纸尺寸
-            var acMName = GetMediaName(acPlSetVdr, acMeida, acPlSet);
+            var acMName = GetMediaName(acPlSetVdr, acMediaName, acPlSet);
             if (string.IsNullOrEmpty(acMName))
             {
                 MessageBox.Show("无法找到合适的打印尺寸");
@@ -109,9 +109,9 @@ namespace TorveFen.PlotTools
 
 
             // 指定打印方向
-            var acPlotHeight = acExt2D.MaxPoint.X - acExt2D.MinPoint.X;
-            var acPlotWidth = acExt2D.MaxPoint.Y - acExt2D.MinPoint.Y;
-            if (acPlotHeight > acPlotWidth)
+            var acPlotWidth = acExt2D.MaxPoint.X - acExt2D.MinPoint.X;
+            var acPlotHeight = acExt2D.MaxPoint.Y - acExt2D.MinPoint.Y;
+            if (acPlotWidth > acPlotHeight)
             {
                 if (acPlSet.PlotPaperSize.X > acPlSet.PlotPaperSize.Y)
                 {
@@ -239,7 +239,7 @@ namespace TorveFen.PlotTools
                             acPlProgDlg.IsVisible = true;
                             // 打印布局信息
                             if (!GetPlotInfo(out var acPlInfo, acLayout, acSheet.Extent2d,
-                                acDevice, acSheet.MeidaName, acPlStyle, acTrans))
+                                acDevice, acSheet.MediaName, acPlStyle, acTrans))
                             {
                                 // If settings fail, the method returns after OnBeginPlot. The
                                 // using blocks still dispose the dialog and the engine.
@@ -380,7 +380,7 @@ namespace TorveFen.PlotTools
                             {
                                 // 打印布局信息
                                 if (!GetPlotInfo(out var acPlInfo, acLayout, acSheets[i].Extent2d, acDevice,
-                                    acSheets[i].MeidaName, acPlStyle, acTrans))
+                                    acSheets[i].MediaName, acPlStyle, acTrans))
                                 {
                                     // A sheet whose settings fail ends the loop. A shared document
                                     // already begun is closed here, and the plot below.
@@ -467,19 +467,19 @@ namespace TorveFen.PlotTools
         /// <returns></returns>
         public static StringCollection GetColorPlotStyles()
         {
-            var colStlye = new StringCollection();
+            var colStyle = new StringCollection();
 
             var strlist = PlotSettingsValidator.Current.GetPlotStyleSheetList();
             for (var i = 0; i < strlist.Count; i++)
             {
-                var stlye = strlist[i];
-                if (stlye.EndsWith("ctb"))
+                var style = strlist[i];
+                if (style.EndsWith("ctb"))
                 {
-                    colStlye.Add(stlye);
+                    colStyle.Add(style);
                 }
             }
 
-            return colStlye;
+            return colStyle;
         }
 
         /// <summary>
@@ -488,19 +488,19 @@ namespace TorveFen.PlotTools
         /// <returns></returns>
         public static StringCollection GetNamedPlotStyles()
         {
-            var colStlye = new StringCollection();
+            var colStyle = new StringCollection();
 
             var strlist = PlotSettingsValidator.Current.GetPlotStyleSheetList();
             for (var i = 0; i < strlist.Count; i++)
             {
-                var stlye = strlist[i];
-                if (stlye.EndsWith("stb"))
+                var style = strlist[i];
+                if (style.EndsWith("stb"))
                 {
-                    colStlye.Add(stlye);
+                    colStyle.Add(style);
                 }
             }
 
-            return colStlye;
+            return colStyle;
         }
 
         /// <summary>
@@ -547,7 +547,7 @@ namespace TorveFen.PlotTools
                     Application.SetSystemVariable("BACKGROUNDPLOT", 0);
                     // 打印布局信息
                     if (!GetPlotInfo(out var acPlInfo, acLayout, acSheet.Extent2d, acDevice,
-                        acSheet.MeidaName, acPlStyle, acTrans))
+                        acSheet.MediaName, acPlStyle, acTrans))
                     {
                         acPlProgDlg.Dispose();
                         Application.SetSystemVariable("BACKGROUNDPLOT", acSSM);
@@ -711,7 +711,7 @@ namespace TorveFen.PlotTools
 
         // 选择可用的图纸尺寸
         public static string GetMediaName(PlotSettingsValidator acPlSetVdr,
-            string acMeida,
+            string acMediaName,
             PlotSettings acPlSet)
         {
             string acStr = null;
@@ -721,7 +721,7 @@ namespace TorveFen.PlotTools
             {
                 acStr = acMedia;
 
-                if (acStr.Contains(acMeida))
+                if (acStr.Contains(acMediaName))
                 {
                     return acStr;
                 }
@@ -820,22 +820,22 @@ namespace TorveFen.PlotTools
                                     // 属于图纸范围的Frame
                                     if (comments[0] == "DYK-franking" || comments[0] == "TZK-franking")
                                     {
-                                        var ss = new PrintInfo();
+                                        var sheet = new PrintInfo();
                                         //TZK-franking类型的图框记录ss.ObjectID
                                         if (comments[0] == "TZK-franking")
                                         {
                                             // Only custom frames keep their ObjectId. Other frame
                                             // types keep the default.
-                                            ss.ObjectID = acBlkRef.ObjectId;
+                                            sheet.ObjectID = acBlkRef.ObjectId;
                                         }
 
-                                        ss.Name = comments[1];
+                                        sheet.Name = comments[1];
                                         var frame = new Frame();
                                         // A frame name not in the list leaves a blank acFrame,
                                         // with zero width and height.
                                         for (var i = 0; i < frameList.Count; i++)
                                         {
-                                            if (frameList[i].Name == ss.Name)
+                                            if (frameList[i].Name == sheet.Name)
                                             {
                                                 frame = frameList[i];
                                                 break;
@@ -854,36 +854,36 @@ namespace TorveFen.PlotTools
                                             new Point3d(0, 0, 0),
                                             new Point3d(frame.Width * xScale, frame.Height * xScale, 0));
                                         ext3d.TransformBy(acBlkRef.BlockTransform);
-                                        ss.Extent3d = ext3d;
+                                        sheet.Extent3d = ext3d;
 
                                         // An empty Extents3d means the frame defines no such
                                         // field, so that text is not read.
                                         if (frame.TuMingBox != new Extents3d())
                                         {
-                                            ss.TuMing = acSubFunction
+                                            sheet.TuMing = acSubFunction
                                                 .GetTuMingInfo(acBlkRef, ed, xScale, frame.TuMingBox).Trim();
                                         }
 
                                         if (frame.TuHaoBox != new Extents3d())
                                         {
-                                            ss.DrawingNumber = acSubFunction.GetTuMingInfo(acBlkRef, ed, xScale, frame.TuHaoBox)
+                                            sheet.DrawingNumber = acSubFunction.GetTuMingInfo(acBlkRef, ed, xScale, frame.TuHaoBox)
                                                 .Trim();
                                         }
 
                                         if (frame.ZiXiang1Box != new Extents3d())
                                         {
-                                            ss.ZiXiang1 = acSubFunction
+                                            sheet.ZiXiang1 = acSubFunction
                                                 .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXiang1Box).Trim();
                                         }
 
                                         if (frame.ZiXiang2Box != new Extents3d())
                                         {
-                                            ss.ZiXiang2 = acSubFunction
+                                            sheet.ZiXiang2 = acSubFunction
                                                 .GetTuMingInfo(acBlkRef, ed, xScale, frame.ZiXiang2Box).Trim();
                                         }
 
 
-                                        PrintInfoL.Add(ss);
+                                        PrintInfoL.Add(sheet);
                                     }
                                     else
                                     {
