@@ -17,7 +17,7 @@ namespace SmartFrame
     public partial class Form_EditFrame : Form
     {
         //CAD中XDATA注册的应用程序名称：TORRERO_Printer
-        private string appName = "TORRERO_Printer";
+        private string appName = FormData.appName;
 
         //传入参数
         //选择集
@@ -290,7 +290,7 @@ namespace SmartFrame
         /// 初始化进度条
         /// </summary>
         /// <param name="maximum"></param>
-        private void InitiProgressBar(int maximum)
+        private void InitProgressBar(int maximum)
         {
             progressBar1.Maximum = maximum;
             progressBar1.Step = 1;
@@ -300,20 +300,19 @@ namespace SmartFrame
             progressBar1.BackColor = Color.Transparent;
             progressBar1.Visible = true;
         }
-        private void InitiProgressBar(BlockTableRecordEnumerator ObjectIds, Point location)
+        private void InitProgressBar(BlockTableRecordEnumerator enumerator, Point location)
         {
             //预设进度条长度,不同计数器竟然不同,本来只能用enumerator计数
             int maximum = 1;
-            BlockTableRecordEnumerator sds = ObjectIds;
             // This walks the caller's enumerator to count entries. Counting starts at 1, so 5
             // entities give a Maximum of 6.
-            while (sds.MoveNext())
+            while (enumerator.MoveNext())
             {
                 maximum++;
             }
             // The same enumerator object is rewound here so the caller's loop starts from the
             // first entity.
-            sds.Reset();
+            enumerator.Reset();
             progressBar1.Location = location;
             progressBar1.Maximum = maximum;
             progressBar1.Step = 1;
@@ -378,7 +377,7 @@ namespace SmartFrame
 
                     BlockTableRecordEnumerator blockTableRecordsEnumerator = acBlkTbl.GetEnumerator();
                     //初始化进度条
-                    InitiProgressBar(blockTableRecordsEnumerator, new Point(340, 300));
+                    InitProgressBar(blockTableRecordsEnumerator, new Point(340, 300));
 
                     //执行任务，不使用异步任务，数据库对象只能在主线程中访问
                     {
@@ -403,7 +402,7 @@ namespace SmartFrame
                                     {
                                         //如果是图框，则调用图框写入函数
                                         //获取现有图框的信息
-                                        UpdataAllFrame(bltrcd, acTrans);
+                                        UpdateAllFrame(bltrcd, acTrans);
                                     }
                                     //最后将这个图块记入黑名单，就算本不是图框也记入
                                     heimingdan.Add(blockReference.Name);
@@ -689,7 +688,7 @@ namespace SmartFrame
                     BlockTableRecord bltrcd = acTrans.GetObject(pickObjectId, OpenMode.ForWrite) as BlockTableRecord;
                     BlockTableRecordEnumerator bltrcdEn = bltrcd.GetEnumerator();
                     //初始化进度条
-                    InitiProgressBar(bltrcdEn, new Point(420, 271));
+                    InitProgressBar(bltrcdEn, new Point(420, 271));
 
                     //执行任务，不使用异步任务，避免BlockTableRecordEnumerator异常
                     while (bltrcdEn.MoveNext())
@@ -762,14 +761,14 @@ namespace SmartFrame
         /// <summary>
         /// 更新图框
         /// </summary>
-        private void UpdataOneFrame(BlockTableRecord blockTableRecord, Transaction acTrans)
+        private void UpdateOneFrame(BlockTableRecord blockTableRecord, Transaction acTrans)
         {
 
             //获取编辑图框的块表
             //获取图框里的实体对象指针列表
             BlockTableRecordEnumerator bltrcdEn = blockTableRecord.GetEnumerator();
             //初始化进度条
-            InitiProgressBar(bltrcdEn, new Point(420, 271));
+            InitProgressBar(bltrcdEn, new Point(420, 271));
 
             //执行任务，不使用异步任务，避免BlockTableRecordEnumerator异常
             while (bltrcdEn.MoveNext())
@@ -824,7 +823,7 @@ namespace SmartFrame
         /// <summary>
         /// 更新全部图框
         /// </summary>
-        private void UpdataAllFrame(BlockTableRecord blockTableRecord, Transaction acTrans)
+        private void UpdateAllFrame(BlockTableRecord blockTableRecord, Transaction acTrans)
         {
             //获取图框里的实体对象指针列表
             BlockTableRecordEnumerator bltrcdEn = blockTableRecord.GetEnumerator();
