@@ -150,15 +150,15 @@ namespace FormsTest2
                                     // Every product subkey whose name contains "ACAD" is
                                     // registered, so a release with several such subkeys gets one
                                     // entry in each.
-                                    List<string> RegisVer = registryVersion.GetSubKeyNames().Where(p => p.ToUpperInvariant().Contains("ACAD")).ToList();
+                                    List<string> products = registryVersion.GetSubKeyNames().Where(p => p.ToUpperInvariant().Contains("ACAD")).ToList();
                                     int registered = 0;
-                                    foreach (string regstrVer in RegisVer)
+                                    foreach (string product in products)
                                     {
                                         listBox1.Items.Add("……");
                                         // A missing product subkey makes this chain throw. The
                                         // catch then reports the whole release as failed, and
                                         // entries already written for earlier subkeys stay.
-                                        RegistryKey registryProduct = registryVersion.OpenSubKey(regstrVer, true);
+                                        RegistryKey registryProduct = registryVersion.OpenSubKey(product, true);
                                         RegistryKey registryApplications = registryProduct.OpenSubKey("Applications", true);
                                         registryProduct.Close();
                                         if (registryApplications == null) continue;

@@ -8,7 +8,7 @@ namespace ClassLibrary1
         /// <summary>
         /// Throws on null input. Example: "ab" gives "YWI=".
         /// </summary>
-        public static string Base64Encrypt(this string str)
+        public static string Base64Encode(this string str)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(str));
         }
@@ -16,7 +16,7 @@ namespace ClassLibrary1
         /// <summary>
         /// Returns null instead of throwing when the input is null or not valid Base64.
         /// </summary>
-        public static string Base64Decrypt(this string str)
+        public static string Base64Decode(this string str)
         {
             string result = null;
 

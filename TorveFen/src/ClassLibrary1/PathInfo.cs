@@ -32,7 +32,7 @@ namespace ClassLibrary1
         }
 
         //判断文件是否被打开
-        public static bool IsFileInUseing(string filePath)
+        public static bool IsFileInUse(string filePath)
         {
             try
             {

@@ -14,15 +14,15 @@ namespace FormsTest2
         /// <summary>
         /// Only the two-argument constructor sets this; otherwise it stays false.
         /// </summary>
-        private bool isS;
+        private bool isAscending;
         public ListViewItemComparer()
         {
             col = 0;
         }
-        public ListViewItemComparer(int column, bool boo)
+        public ListViewItemComparer(int column, bool ascending)
         {
             col = column;
-            isS = boo;
+            isAscending = ascending;
         }
         public int Compare(object x, object y)
         {
@@ -34,7 +34,7 @@ namespace FormsTest2
                 int mx = Convert.ToInt16(((ListViewItem)x).SubItems[col].Text);
                 int my = Convert.ToInt16(((ListViewItem)y).SubItems[col].Text);
                 int i = 0;
-                if (isS)
+                if (isAscending)
                 {
                     if (mx > my)
                     {
@@ -61,9 +61,9 @@ namespace FormsTest2
             }
             else
             {
-                // With isS true, x is compared to y, so text columns run A to Z, as numbers run
+                // With isAscending true, x is compared to y, so text columns run A to Z, as numbers run
                 // upwards above.
-                if (isS)
+                if (isAscending)
                 {
                     // Text comparison is culture-sensitive and case-sensitive.
                     return String.Compare(((ListViewItem)x).SubItems[col].Text, ((ListViewItem)y).SubItems[col].Text);
