@@ -67,7 +67,7 @@ namespace EntTools
                     //特征检验
                     if (objEnt is Polyline)
                     {
-                        sMesg = "对象类型是:" + objEnt.ToString(); ;
+                        sMesg = "对象类型是:" + objEnt.ToString();
                         lines = lines.Append(sMesg).ToArray();
                         foreach (PropertyInfo propertyInfo in typeof(Polyline).GetProperties())
                         {

@@ -714,16 +714,12 @@ namespace TorveFen.PlotTools
             string acMediaName,
             PlotSettings acPlSet)
         {
-            string acStr = null;
-
             var acCanonicalMedia = acPlSetVdr.GetCanonicalMediaNameList(acPlSet);
             foreach (var acMedia in acCanonicalMedia)
             {
-                acStr = acMedia;
-
-                if (acStr.Contains(acMediaName))
+                if (acMedia.Contains(acMediaName))
                 {
-                    return acStr;
+                    return acMedia;
                 }
             }
 
