@@ -149,9 +149,9 @@ namespace ClassLibrary1
                             if (nodefs[i] != null)
                             {
                                 BlockReference insertblock = nodefs[i];
-                                // notFrameNames holds names already measured and found not to be frames, so
-                                // each such definition is examined once. Frame block names are
-                                // never added, so every reference to them is checked.
+                                // notFrameNames holds names already measured and found not to be
+                                // frames, so each such definition is examined once. Frame block
+                                // names are never added, so every reference to them is checked.
                                 if (!notFrameNames.Contains(insertblock.Name))
                                 {
                                     BlockTableRecord btr = trans.GetObject(insertblock.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;

@@ -61,8 +61,8 @@ namespace FormsTest2
             }
             else
             {
-                // With isAscending true, x is compared to y, so text columns run A to Z, as numbers run
-                // upwards above.
+                // With isAscending true, x is compared to y, so text columns run A to Z, as
+                // numbers run upwards above.
                 if (isAscending)
                 {
                     // Text comparison is culture-sensitive and case-sensitive.
